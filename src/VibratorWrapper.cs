@@ -1,0 +1,19 @@
+using UnityEngine;
+
+public static class VibratorWrapper
+{
+    static AndroidJavaObject vibrator = null;
+    static VibratorWrapper()
+    {
+        AndroidJavaClass nativeData = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+        AndroidJavaObject activity = nativeData.GetStatic<AndroidJavaObject>("currentActivity");
+        vibrator = activity.Call<AndroidJavaObject>("getSystemService", "vibrator");
+    }
+
+    public static void Vibrate(long time)
+    {
+        if (Global.lvl_vibro == 0)
+            return;
+        vibrator.Call("vibrate", time);
+    }
+}
