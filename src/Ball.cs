@@ -4,7 +4,7 @@ using UnityEngine;
 public class Ball : MonoBehaviour
 {
     // for table
-    public Consts.Balls type = Consts.Balls.default_;
+    public Consts.Balls type = Consts.Balls.ball_default;
     public GameObject trail_default;
     public GameObject trail_fire;
     public GameObject trail_omega;

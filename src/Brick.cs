@@ -1,4 +1,3 @@
-using Stores.DataModels;
 using System.Collections.Generic;
 using UnityEngine;
 using System.Linq;
@@ -7,8 +6,8 @@ public class Brick : MonoBehaviour
 {
     public GameObject emptyBrick;
     public string sound;
-    public Consts.MeshBricks typeMesh = Consts.MeshBricks.Default;
-    public Consts.Bricks type = Consts.Bricks.default_1;
+    public Consts.MeshBricks typeMesh = Consts.MeshBricks.cube;
+    public Consts.Bricks type = Consts.Bricks.brick_default;
     public string brickParticle;
     public float radius = 0;
     public float dmg = 0;

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Stores;
 
 /// <summary>
 /// Removes any ball that enters or leaves the trigger. Both events are handled so that a ball

@@ -2,7 +2,6 @@ using System.Linq;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using Stores;
 
 /// <summary>
 /// A falling power-up. It is pooled: it is hidden instead of destroyed, and it is tracked in

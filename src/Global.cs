@@ -12,25 +12,25 @@ public class Global : MonoBehaviour
 {	
     // Информация о игроке
     public static string u_id;
-    public static SecureString nameUser;
-    public static SecureInt money;
-    public static SecureInt dollar;
+    public static SecureString nameUser = new SecureString();
+    public static SecureInt money = new SecureInt();
+    public static SecureInt dollar = new SecureInt();
     // Инвентарь
     public static Dictionary<int, SecureInt> invEffects = new(); // общий инвентарь
     public static Dictionary<int, SecureInt> currentInvEffects = new(); // текущие эффекты
 
     // Прогресс игрока
     public static List<SecureInt> chapterScores = new(); // шахта (набранные очки за попытку игры)
-    public static SecureInt currentScores;
+    public static SecureInt currentScores = new SecureInt();
     public static List<SecureFloat> chapterTime = new(); // запас времени для игры
-    public static SecureFloat currentTime;
-    public static SecureInt currentLives;
-    public static SecureInt currentMaxCombo;
+    public static SecureFloat currentTime = new SecureFloat();
+    public static SecureInt currentLives = new SecureInt();
+    public static SecureInt currentMaxCombo = new SecureInt();
     public static int currentNumChapter = 1;
     public static int currentNumLevel = 1;
     public static int currentDifficult = 1;
     public static int lastFinishChapter = 0;
-    public static SecureString dateLastAd;
+    public static SecureString dateLastAd = new SecureString();
     public static int cnt_breakingBricks = 0;
     public static int cnt_posBonus = 0;
     public static int cnt_negBonus = 0;
