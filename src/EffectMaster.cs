@@ -96,8 +96,13 @@ public class EffectMaster : MonoBehaviour
         return types[Random.Range(0, types.Length)];
     }
 
+    // Picked as GameMaster.GenerateRandomEffect picks it: a coin is rerolled once up to 21
     public GameObject Get_Random_Effect_GO() {
-        return Get_Effect_GO(Get_Random_Type_Effect(Consts.t_e_cnt_all));
+        int type = Get_Random_Type_Effect(Consts.t_e_cnt_all);
+        if (Global.num_effects_monet.Contains(type)) {
+            type = Get_Random_Type_Effect(21);
+        }
+        return Get_Effect_GO(type);
     }
 
     /// <summary>
