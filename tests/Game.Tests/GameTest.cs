@@ -24,7 +24,7 @@ public abstract class GameTest : IDisposable
     }
 
     static readonly Type[] servicesWithState = { typeof(Social), typeof(AndroidJavaObject), typeof(Firebase.Database.FirebaseDatabase),
-        typeof(AppodealAds.Unity.Api.Appodeal), typeof(UnityEngine.Purchasing.StoreStandIn) };
+        typeof(AppodealAds.Unity.Api.Appodeal), typeof(UnityEngine.Purchasing.StoreStandIn), typeof(QualitySettings) };
 
     static readonly MethodInfo memberwiseClone = typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic);
 
