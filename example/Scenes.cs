@@ -243,7 +243,7 @@ public static class Scenes
     // MENU SCENE // MENU SCENE // MENU SCENE // MENU SCENE // MENU SCENE // MENU SCENE //
 
     /// <summary>
-    /// The main menu: AudioMaster, MainMenu (with PurchaseMaster) and its currency texts, and each
+    /// The main menu: AudioMaster, Global, MainMenu (with PurchaseMaster) and its currency texts, and each
     /// panel inside its own window: Welcome, Shop, Help, Gift, Credits, the chapter select (with
     /// SettingsGameParams and its InventoryEffects beside it) and GraphicSettings.
     /// </summary>
@@ -251,6 +251,7 @@ public static class Scenes
     {
         Camera();
         Obj("AudioMaster", null, typeof(AudioMaster));
+        Obj("Global", null, typeof(Global));
         LevelCharger levelCharger = Charger();
 
         GameObject canvas = Obj("Canvas", null, typeof(RectTransform));

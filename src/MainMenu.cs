@@ -29,8 +29,8 @@ public class MainMenu : MonoBehaviour
     public GameObject newGame;
     public GameObject graphicSettings;
 
-    // Kept across scenes; while it exists the run has started
-    static Global global;
+    // Set once the start has run in this run of the game
+    static bool started;
 
     void Awake()
     {
@@ -39,10 +39,9 @@ public class MainMenu : MonoBehaviour
 
     void Start()
     {
-        if (global == null)
+        if (!started)
         {
-            global = new GameObject("Global").AddComponent<Global>();
-            DontDestroyOnLoad(global.gameObject);
+            started = true;
             StartCoroutine(StartGame());
             return;
         }
