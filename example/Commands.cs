@@ -190,7 +190,7 @@ public static class Commands
         bool held = kind != "up";
         Host.SetMouse(new Vector3(x, y, 0), held);
         if (held)
-            Host.SetTouches(new Touch { position = new Vector2(x, y), phase = kind == "down" ? TouchPhase.Began : TouchPhase.Moved });
+            Host.SetTouches(new Touch { position = new Vector2(x, y) });
         else
             Host.SetTouches();
 

@@ -5,13 +5,13 @@ using System.Collections.Generic;
 
 namespace UnityEngine.Purchasing
 {
-	public enum ProductType { Consumable, NonConsumable, Subscription }
+	public enum ProductType { Consumable }
 
-	public enum PurchaseProcessingResult { Complete, Pending }
+	public enum PurchaseProcessingResult { Complete }
 
-	public enum PurchaseFailureReason { PurchasingUnavailable, ProductUnavailable, PaymentDeclined, UserCancelled, Unknown }
+	public enum PurchaseFailureReason { ProductUnavailable, PaymentDeclined }
 
-	public enum InitializationFailureReason { PurchasingUnavailable, NoProductsAvailable, AppNotKnown }
+	public enum InitializationFailureReason { }
 
 	// Payouts are not configured for any product here
 	public class PayoutDefinition { }
@@ -94,7 +94,7 @@ namespace UnityEngine.Purchasing
 	{
 		public static void Initialize(IStoreListener listener, ConfigurationBuilder builder)
 		{
-			listener.OnInitialized(new StoreStandIn(listener, builder.products), new StoreStandIn.Extensions());
+			listener.OnInitialized(new StoreStandIn(listener, builder.products), null);
 		}
 	}
 
@@ -107,8 +107,6 @@ namespace UnityEngine.Purchasing
 		{
 			payNext = true;
 		}
-
-		internal class Extensions : IExtensionProvider { }
 
 		readonly IStoreListener listener;
 		readonly List<ProductDefinition> products;

@@ -7,7 +7,7 @@ namespace UnityEngine
 {
 	public enum RuntimePlatform { Android = 11, LinuxPlayer = 13 }
 
-	public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
+	public enum NetworkReachability { NotReachable, ReachableViaLocalAreaNetwork }
 
 	public enum SystemLanguage
 	{

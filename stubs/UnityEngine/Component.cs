@@ -8,12 +8,6 @@ namespace UnityEngine
 		public GameObject gameObject => owner;
 		public Transform transform => owner?.transform;
 
-		public string tag
-		{
-			get => owner.tag;
-			set => owner.tag = value;
-		}
-
 		internal override string GetObjectName() => owner != null ? owner.name : base.GetObjectName();
 		internal override void SetObjectName(string value)
 		{
@@ -24,9 +18,7 @@ namespace UnityEngine
 		public bool CompareTag(string tag) => owner.CompareTag(tag);
 
 		public T GetComponent<T>() => owner.GetComponent<T>();
-		public T[] GetComponents<T>() => owner.GetComponents<T>();
-		public T GetComponentInChildren<T>(bool includeInactive = false) => owner.GetComponentInChildren<T>(includeInactive);
-		public T[] GetComponentsInChildren<T>(bool includeInactive = false) => owner.GetComponentsInChildren<T>(includeInactive);
+		public T[] GetComponentsInChildren<T>() => owner.GetComponentsInChildren<T>();
 	}
 
 	public class Behaviour : Component

@@ -1,29 +1,21 @@
 // Part of the stand-in for the Unity engine: coroutines and the yield instructions they wait on.
 // StartCoroutine runs a routine to its first yield at once; then it resumes after Update on a later
-// frame (null, WaitForSeconds in scaled time, WaitForSecondsRealtime in unscaled time), or when a
-// yielded Coroutine ends. A yielded IEnumerator runs nested in the same coroutine.
+// frame (null, WaitForSecondsRealtime in unscaled time), or when a yielded Coroutine ends. A yielded
+// IEnumerator runs nested in the same coroutine.
 using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public class YieldInstruction { }
-
-	public sealed class WaitForSeconds : YieldInstruction
-	{
-		internal readonly float seconds;
-		public WaitForSeconds(float seconds) { this.seconds = seconds; }
-	}
-
-	public sealed class WaitForSecondsRealtime : YieldInstruction
+	public sealed class WaitForSecondsRealtime
 	{
 		public float waitTime { get; set; }
 		public WaitForSecondsRealtime(float time) { waitTime = time; }
 	}
 
-	public sealed class Coroutine : YieldInstruction
+	public sealed class Coroutine
 	{
-		internal enum Wait { NextFrame, Seconds, Realtime, Coroutine }
+		internal enum Wait { NextFrame, Realtime, Coroutine }
 
 		internal readonly MonoBehaviour owner;
 		internal readonly IEnumerator routine;   // the enumerator it was started with
@@ -31,7 +23,7 @@ namespace UnityEngine
 		internal readonly List<Coroutine> waiters = new List<Coroutine>();
 		internal bool done;
 		internal Wait wait;
-		internal double until;      // for Seconds / Realtime
+		internal double until;      // for Realtime
 		internal int frame;         // frame in which it yielded
 
 		internal Coroutine(MonoBehaviour owner, IEnumerator routine)
@@ -63,11 +55,6 @@ namespace UnityEngine
 		// Only the coroutine started with this very enumerator object stops.
 		internal static void Stop(MonoBehaviour owner, IEnumerator routine) =>
 			End(running.FindAll(c => c.owner == owner && ReferenceEquals(c.routine, routine)));
-
-		internal static void Stop(Coroutine c)
-		{
-			if (c != null) End(new List<Coroutine> { c });
-		}
 
 		internal static void StopAll(MonoBehaviour owner) => End(running.FindAll(c => c.owner == owner));
 
@@ -106,7 +93,6 @@ namespace UnityEngine
 			switch (c.wait)
 			{
 				case Coroutine.Wait.NextFrame: return true;
-				case Coroutine.Wait.Seconds: return Time.timeExact >= c.until - 1e-6;
 				case Coroutine.Wait.Realtime: return Time.unscaledTimeExact >= c.until - 1e-6;
 				default: return false;
 			}
@@ -151,10 +137,6 @@ namespace UnityEngine
 					case IEnumerator nested:
 						c.stack.Push(nested);
 						continue;
-					case WaitForSeconds w:
-						c.wait = Coroutine.Wait.Seconds;
-						c.until = Time.timeExact + w.seconds;
-						return;
 					case WaitForSecondsRealtime w:
 						c.wait = Coroutine.Wait.Realtime;
 						c.until = Time.unscaledTimeExact + w.waitTime;

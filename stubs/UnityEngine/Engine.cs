@@ -184,7 +184,6 @@ namespace UnityEngine
 				CallStarts();
 				CallAll("Update");
 				Coroutines.Resume();
-				CallAll("LateUpdate");
 				DestroyDue();
 				Input.EndFrame();
 			}

@@ -79,8 +79,7 @@ namespace UnityEngine
 		public Component AddComponent(Type type)
 		{
 			foreach (RequireComponent req in type.GetCustomAttributes<RequireComponent>(true))
-				foreach (Type needed in new[] { req.m_Type0, req.m_Type1, req.m_Type2 })
-					if (needed != null && GetComponent(needed) == null) AddComponent(needed);
+				if (GetComponent(req.m_Type0) == null) AddComponent(req.m_Type0);
 
 			if (typeof(Transform).IsAssignableFrom(type))
 			{
@@ -121,26 +120,26 @@ namespace UnityEngine
 			return list.ToArray();
 		}
 
-		public T GetComponentInChildren<T>(bool includeInactive = false)
+		public T GetComponentInChildren<T>()
 		{
-			T[] all = GetComponentsInChildren<T>(includeInactive);
+			T[] all = GetComponentsInChildren<T>();
 			return all.Length > 0 ? all[0] : default;
 		}
 
-		public T[] GetComponentsInChildren<T>(bool includeInactive = false)
+		public T[] GetComponentsInChildren<T>()
 		{
 			var list = new List<T>();
-			Collect(this, includeInactive, list);
+			Collect(this, list);
 			return list.ToArray();
 		}
 
-		static void Collect<T>(GameObject go, bool includeInactive, List<T> list)
+		static void Collect<T>(GameObject go, List<T> list)
 		{
-			if (!includeInactive && !go.activeInHierarchy) return;
+			if (!go.activeInHierarchy) return;
 			foreach (Component c in go.components)
 				if (c is T t && !c.destroyed) list.Add(t);
 			foreach (Transform child in go.transform)
-				Collect(child.gameObject, includeInactive, list);
+				Collect(child.gameObject, list);
 		}
 
 		// --- Messages ---

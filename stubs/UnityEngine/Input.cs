@@ -6,22 +6,17 @@ namespace UnityEngine
 {
 	public enum KeyCode
 	{
-		None = 0,
 		Escape = 27,
 	}
-
-	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
 
 	public struct Touch
 	{
 		public Vector2 position { get; set; }
-		public TouchPhase phase { get; set; }
 	}
 
 	public static class Input
 	{
 		static readonly HashSet<KeyCode> keys = new HashSet<KeyCode>();
-		static readonly HashSet<KeyCode> keysBefore = new HashSet<KeyCode>();
 		static bool mouse, mouseBefore;
 		static Touch[] touchList = new Touch[0];
 
@@ -31,7 +26,6 @@ namespace UnityEngine
 		public static int touchCount => touchList.Length;
 
 		public static bool GetKey(KeyCode key) => keys.Contains(key);
-		public static bool GetKeyDown(KeyCode key) => keys.Contains(key) && !keysBefore.Contains(key);
 
 		// Only button 0 is ever pressed.
 		public static bool GetMouseButton(int button) => button == 0 && mouse;
@@ -57,15 +51,12 @@ namespace UnityEngine
 		// The state at the end of a frame is what the next frame's edges compare with.
 		internal static void EndFrame()
 		{
-			keysBefore.Clear();
-			keysBefore.UnionWith(keys);
 			mouseBefore = mouse;
 		}
 
 		internal static void Reset()
 		{
 			keys.Clear();
-			keysBefore.Clear();
 			mouse = mouseBefore = false;
 			mousePosition = Vector3.zero;
 			acceleration = Vector3.zero;

@@ -8,7 +8,6 @@ namespace UnityEngine
 	{
 		public int value;
 
-		public static implicit operator int(LayerMask mask) => mask.value;
 		public static implicit operator LayerMask(int bits) => new LayerMask { value = bits };
 	}
 }

@@ -16,15 +16,10 @@ namespace UnityEngine
 		public float magnitude => (float)Math.Sqrt(x * x + y * y);
 		public Vector2 normalized { get { float m = magnitude; return m > 1e-5f ? this / m : zero; } }
 
-		public static Vector2 operator +(Vector2 a, Vector2 b) => new Vector2(a.x + b.x, a.y + b.y);
 		public static Vector2 operator -(Vector2 a, Vector2 b) => new Vector2(a.x - b.x, a.y - b.y);
-		public static Vector2 operator -(Vector2 a) => new Vector2(-a.x, -a.y);
-		public static Vector2 operator *(Vector2 a, float d) => new Vector2(a.x * d, a.y * d);
-		public static Vector2 operator *(float d, Vector2 a) => new Vector2(a.x * d, a.y * d);
 		public static Vector2 operator /(Vector2 a, float d) => new Vector2(a.x / d, a.y / d);
 		public static bool operator ==(Vector2 a, Vector2 b) => (a - b).magnitude < 1e-5f;
 		public static bool operator !=(Vector2 a, Vector2 b) => !(a == b);
-		public static implicit operator Vector3(Vector2 v) => new Vector3(v.x, v.y, 0);
 		public static implicit operator Vector2(Vector3 v) => new Vector2(v.x, v.y);
 
 		public override bool Equals(object o) => o is Vector2 v && x == v.x && y == v.y;
@@ -51,9 +46,7 @@ namespace UnityEngine
 
 		public static Vector3 operator +(Vector3 a, Vector3 b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
 		public static Vector3 operator -(Vector3 a, Vector3 b) => new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
-		public static Vector3 operator -(Vector3 a) => new Vector3(-a.x, -a.y, -a.z);
 		public static Vector3 operator *(Vector3 a, float d) => new Vector3(a.x * d, a.y * d, a.z * d);
-		public static Vector3 operator *(float d, Vector3 a) => new Vector3(a.x * d, a.y * d, a.z * d);
 		public static Vector3 operator /(Vector3 a, float d) => new Vector3(a.x / d, a.y / d, a.z / d);
 		public static bool operator ==(Vector3 a, Vector3 b) => (a - b).sqrMagnitude < 1e-10f;
 		public static bool operator !=(Vector3 a, Vector3 b) => !(a == b);
@@ -120,6 +113,5 @@ namespace UnityEngine
 		public static int Clamp(int value, int min, int max) => value < min ? min : value > max ? max : value;
 		public static float Clamp01(float value) => Clamp(value, 0f, 1f);
 		public static float Lerp(float a, float b, float t) => a + (b - a) * Clamp01(t);
-		public static int RoundToInt(float f) => (int)Math.Round(f);
 	}
 }

@@ -1,5 +1,5 @@
 // Part of the stand-in for the Unity engine: MonoBehaviour, the base of the game's scripts.
-// Its messages (Awake, OnEnable, Start, FixedUpdate, Update, LateUpdate, OnDisable, OnDestroy...)
+// Its messages (Awake, OnEnable, Start, FixedUpdate, Update, OnDisable, OnDestroy...)
 // are found by name and called by the engine (see Engine.cs).
 using System.Collections;
 
@@ -15,7 +15,6 @@ namespace UnityEngine
 		public Coroutine StartCoroutine(IEnumerator routine) => Coroutines.Start(this, routine);
 
 		public void StopCoroutine(IEnumerator routine) => Coroutines.Stop(this, routine);
-		public void StopCoroutine(Coroutine routine) => Coroutines.Stop(routine);
 		public void StopAllCoroutines() => Coroutines.StopAll(this);
 	}
 }

@@ -8,7 +8,6 @@ namespace UnityEngine
 	[System.Flags]
 	public enum RigidbodyConstraints
 	{
-		None = 0,
 		FreezePositionX = 2,
 		FreezePositionZ = 8,
 		FreezeRotationX = 16,
@@ -73,11 +72,10 @@ namespace UnityEngine
 	{
 		private LayerMask collidesWith = -1;
 
-		public bool isPlaying { get; private set; }
 		// Record: particles emitted so far.
 		public int emitCount;
 
-		public void Play() { isPlaying = true; }
+		public void Play() { }
 		public void Emit(int count) { emitCount += count; }
 
 		public CollisionModule collision => new CollisionModule(this);
@@ -100,18 +98,14 @@ namespace UnityEngine
 	public class Animation : Behaviour
 	{
 		public AnimationClip clip;
-		public bool isPlaying { get; private set; }
 
-		public void Play() { isPlaying = true; }
-		public void Stop() { isPlaying = false; }
+		public void Play() { }
+		public void Stop() { }
 	}
 
 	public class Animator : Behaviour
 	{
-		private readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
-
-		public void SetBool(string name, bool value) { bools[name] = value; }
-		public bool GetBool(string name) { bool v; return bools.TryGetValue(name, out v) && v; }
+		public void SetBool(string name, bool value) { }
 	}
 
 	public class AudioClip : Object { }

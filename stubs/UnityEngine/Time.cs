@@ -16,7 +16,6 @@ namespace UnityEngine
 		// In FixedUpdate Unity reports the fixed step's time and length.
 		public static float time => (float)(inFixedStep ? fixedTimeExact : timeExact);
 		public static float deltaTime => inFixedStep ? fixedDeltaTime : Host.FrameTime * timeScale;
-		public static float unscaledTime => (float)unscaledTimeExact;
 
 		internal static void BeginFrame()
 		{

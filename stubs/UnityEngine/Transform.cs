@@ -36,8 +36,6 @@ namespace UnityEngine
 
 		public Transform root => parentTransform == null ? this : parentTransform.root;
 
-		public void SetParent(Transform p) => SetParent(p, true);
-
 		public void SetParent(Transform p, bool worldPositionStays)
 		{
 			if (p == parentTransform) return;

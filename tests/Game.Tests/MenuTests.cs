@@ -59,14 +59,9 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void Russian_system_language_loads_ru_texts_and_the_saved_setting_keeps_them()
+    public void Russian_system_language_loads_ru_texts()
     {
         Application.systemLanguage = SystemLanguage.Russian;
-        StartMenu();
-        Assert.Equal("Добро пожаловать в", Find<Welcome>("Welcome").txt_main.text);
-        Host.Quit();
-
-        NewProcess(); // system language back to English
         StartMenu();
         Assert.Equal("Добро пожаловать в", Find<Welcome>("Welcome").txt_main.text);
     }

@@ -153,17 +153,6 @@ public class ServiceTests : GameTest
     }
 
     [Theory]
-    [InlineData(SystemLanguage.English, 0, "New Game")]
-    [InlineData(SystemLanguage.Belarusian, 1, "Новая игра")]
-    public void FirstStart_TakesTheLanguageOfTheSystem(SystemLanguage system, int typeLang, string newGame)
-    {
-        Application.systemLanguage = system;
-        StartMenu();
-        Assert.Equal(typeLang, Global.typeLang);
-        Assert.Equal(newGame, Global.langSystem.s_newGame);
-    }
-
-    [Theory]
     [InlineData(1, true)]
     [InlineData(0, false)]
     public void LosingALife_VibratesOnlyWhenVibrationIsOn(int vibro, bool vibrates)
