@@ -263,7 +263,9 @@ public static class Scenes
         menu.welcome = Hidden(Fill(Add<Welcome>("Welcome", canvas)).gameObject);
         menu.shop = Shop(Window("Window_Shop", canvas));
         menu.help = Help(Window("Window_Help", canvas));
-        menu.gift = Hidden(Fill(Add<Gift>("Gift", Window("Window_Gift", canvas))).gameObject);
+        Gift gift = Fill(Add<Gift>("Gift", Window("Window_Gift", canvas)));
+        gift.btn_AdMobVideo.onClick.AddListener(gift.PlayAdVideo);
+        menu.gift = Hidden(gift.gameObject);
         menu.credits = Hidden(Fill(Add<Credits>("Credits", Window("Window_Credits", canvas))).gameObject);
         menu.newGame = NewGame(Window("Window_NewGame", canvas));
         GraphicSettings gs = Fill(Add<GraphicSettings>("GraphicSettings", Window("Window_Graphics", canvas)));

@@ -150,6 +150,8 @@ public class AudioMaster : MonoBehaviour
     public void PlayMusic()
     {
         music.UnPause();
+        if (!music.isPlaying)
+            music.Play();
     }
 
     public void StopMusic()

@@ -96,13 +96,8 @@ public class EffectMaster : MonoBehaviour
         return types[Random.Range(0, types.Length)];
     }
 
-    // Picked as GameMaster.GenerateRandomEffect picks it: a coin is rerolled once up to 21
     public GameObject Get_Random_Effect_GO() {
-        int type = Get_Random_Type_Effect(Consts.t_e_cnt_all);
-        if (Global.num_effects_monet.Contains(type)) {
-            type = Get_Random_Type_Effect(21);
-        }
-        return Get_Effect_GO(type);
+        return Get_Effect_GO(Get_Random_Type_Effect(Consts.t_e_cnt_all));
     }
 
     /// <summary>

@@ -300,7 +300,12 @@ public partial class GameMaster : MonoBehaviour
                     break;
                 case Consts.ActivePage.GameTapToStart:
                     Global.TimePressActivePage = Time.time;
+                    startedGame = true;
+                    time_StartGame = Time.time;
                     infoUI.Hide_ShowStartLevel();
+                    if (Global.tutor) {
+                        infoUI.ShowTutorial(1);
+                    }
                     break;
                 default:
                     break;

@@ -234,6 +234,7 @@ public class PauseMenuGame : MonoBehaviour
                 break;
 
             case 1:
+                Global.numActivePage = Consts.ActivePage.Settings;
                 settings.SetActive(true);
                 btn_Back.SetActive(true);
                 break;

@@ -175,7 +175,7 @@ public class Tutorial : MonoBehaviour
 
                 // After this, the next Continue falls to the default case and closes the tutorial.
                 GameMaster.instance.pageTutorial = 6;
-                GameMaster.instance.GenerateRandomEffect();
+                GameMaster.instance.StartCoroutine(GameMaster.instance.GenerateRandomEffect());
                 // Replaces the current inventory with a new one holding 5 of effect 8, the effect
                 // whose sprite this page shows.
                 GameMaster.instance.temp_currentInvEffects = new Dictionary<int, SecureInt>();

@@ -1,6 +1,7 @@
 // Part of the stand-in for the Unity engine: Application. The platform is not Android; internet
-// reachability and system language are set by the host (they are plain settable properties here).
+// reachability is set by the host, the system language follows LANG (both settable properties here).
 using System;
+using System.Globalization;
 using System.IO;
 
 namespace UnityEngine
@@ -23,7 +24,9 @@ namespace UnityEngine
 
 		public static NetworkReachability internetReachability { get; set; } = NetworkReachability.ReachableViaLocalAreaNetwork;
 
-		public static SystemLanguage systemLanguage { get; set; } = SystemLanguage.English;
+		// The device's language: the process's UI culture (LANG), English where it names none of the enum.
+		public static SystemLanguage systemLanguage { get; set; } =
+			Enum.TryParse(CultureInfo.GetCultureInfo(CultureInfo.CurrentUICulture.TwoLetterISOLanguageName).EnglishName, out SystemLanguage l) ? l : SystemLanguage.English;
 
 		// The PlayerPrefs folder: $GAME_DATA_DIR when set, else <program folder>/data.
 		public static string persistentDataPath

@@ -125,10 +125,12 @@ namespace UnityEngine
 		}
 		public List<OneShot> oneShots = new List<OneShot>();
 
-		public void Play() { isPlaying = true; }
-		public void Pause() { isPlaying = false; }
-		public void UnPause() { isPlaying = true; }
-		public void Stop() { isPlaying = false; }
+		bool paused;
+
+		public void Play() { isPlaying = true; paused = false; }
+		public void Pause() { paused |= isPlaying; isPlaying = false; }
+		public void UnPause() { isPlaying |= paused; paused = false; }
+		public void Stop() { isPlaying = paused = false; }
 		public void PlayOneShot(AudioClip clip) { oneShots.Add(new OneShot { clip = clip, volume = volume }); }
 	}
 

@@ -213,6 +213,7 @@ public class EffectTests : GameTest
         Assert.Equal(1, GM.lives.GetValue());
         Assert.Single(GM.list_balls);
         Assert.Equal(1f, Time.timeScale);
+        Assert.True(AudioMaster.instance.music.isPlaying);
     }
 
     [Fact]

@@ -29,15 +29,15 @@ public class LevelFlowTests : GameTest
         Do("call Welcome Play", "wait 2.5", "call FirstRun Save", "call FirstRun Save", "wait 1");
     }
 
-    // Breaks the tutorial's bricks, closing each tutorial page as it shows, until done; the pages shown
+    // Breaks the tutorial's bricks one by one, closing each tutorial page as it shows, until done; the pages shown
     static List<int> TutorialPages(System.Func<bool> done)
     {
         TapAndLaunch();
         var pages = new List<int> { GM.pageTutorial };
-        Do("call Tutorial Continue", "call GameMaster Test2");
-        for (int i = 0; i < 30 && !done(); i++)
+        Do("call Tutorial Continue");
+        for (int i = 1; i <= 64 && !done(); i++)
         {
-            Do("wait 0.5");
+            Do("hit Ball Brick_" + i, "wait 0.6");
             if (Global.numActivePage == Consts.ActivePage.Tutorial)
             {
                 pages.Add(GM.pageTutorial);
@@ -113,7 +113,15 @@ public class LevelFlowTests : GameTest
         Assert.True(Global.tutor);
         Assert.Equal(Global.langSystem.s_tutorial, GM.infoUI.txt_Chapter_Level.text);
 
-        Assert.Equal(new[] { 1, 2, 3, 4, 5, 6 }, TutorialPages(() => Global.numActivePage == Consts.ActivePage.Win));
+        Assert.Equal(new[] { 1, 2, 3, 4, 5 }, TutorialPages(() => GM.pageTutorial == 6));
+
+        // Page 6 starts the timed random drops
+        EffectMaster.instance.ToDestroyAll_Effects(0);
+        Do("call Tutorial Continue", "wait 9");
+        Assert.NotEmpty(GM.list_effects);
+
+        BreakAll();
+        Assert.Equal(Consts.ActivePage.Win, Global.numActivePage);
         Assert.Equal(Global.langSystem.s_winTutor, PauseMenu.txt_Main.text);
         Assert.False(Global.tutor);
     }
@@ -257,6 +265,7 @@ public class LevelFlowTests : GameTest
     [InlineData("", Consts.ActivePage.GamePlaying)]
     [InlineData(Tap, Consts.ActivePage.Pause)]
     [InlineData(Tap + "|key escape|wait 0.6", Consts.ActivePage.Counting)]
+    [InlineData(Tap + "|key escape|wait 0.6|call PauseMenu OpenWindow 1", Consts.ActivePage.Pause)]
     [InlineData(Tap + "|call GameMaster Test2|wait 3", Consts.ActivePage.MainMenu)]
     [InlineData(LoseAll, Consts.ActivePage.GameOver)]
     [InlineData(LoseAll + "|key escape|wait 0.3", Consts.ActivePage.MainMenu)]
@@ -270,6 +279,10 @@ public class LevelFlowTests : GameTest
         if (after == Consts.ActivePage.Pause)
             Assert.Equal(0f, Time.timeScale);
         if (after == Consts.ActivePage.GamePlaying)
+        {
             Assert.False(GM.infoUI.txt_Main.gameObject.activeSelf);
+            Do("down TouchArea 540 300", "up TouchArea 540 300");
+            Assert.True(GM.list_balls[0].ballInPlay);
+        }
     }
 }

@@ -153,9 +153,11 @@ public class PlayTests : GameTest
         StartLevel(1);
         TapAndLaunch();
 
+        Global.chapterEffects[0] = new[] { Consts.t_e_monet_silver };   // chapter 1 drops only its coin
         Do("hit Ball Brick_1");
         Effect drop = Find<Effect>("Effect");
         Assert.Equal(new[] { drop }, GM.list_effects);
+        Assert.Equal(Consts.t_e_monet_silver, drop.type);
         Assert.Equal(3f, drop.transform.position.x, 3);
         Assert.Equal(16f, drop.transform.position.z, 3);
 
