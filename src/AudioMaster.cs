@@ -31,8 +31,6 @@ public class AudioMaster : MonoBehaviour
     const string pathMusic = "Music/Chapter_";
     const int cntMusicInChapter = 3;
 
-    Dictionary<string, AudioClip> cacheSounds = new Dictionary<string, AudioClip>();
-
     void Awake()
     {
         // The first instance stays for the whole run; a copy from a reloaded menu scene goes away.
@@ -73,13 +71,7 @@ public class AudioMaster : MonoBehaviour
         if (string.IsNullOrEmpty(name))
             return null;
 
-        AudioClip clip;
-        if (!cacheSounds.TryGetValue(name, out clip))
-        {
-            clip = Resources.Load<AudioClip>(pathSounds + name);
-            cacheSounds[name] = clip;
-        }
-        return clip;
+        return Resources.Load<AudioClip>(pathSounds + name);
     }
 
     /// <summary>

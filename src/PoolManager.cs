@@ -54,7 +54,7 @@ public class PoolManager : MonoBehaviour
     public GameObject GetObject_Empty(string name)
     {
         GameObject go;
-        if (!empties.TryGetValue(name, out go) || go == null)
+        if (!empties.TryGetValue(name, out go))
         {
             go = new GameObject(name);
             empties[name] = go;
@@ -70,8 +70,6 @@ public class PoolManager : MonoBehaviour
             pool = new List<GameObject>();
             pools.Add(name, pool);
         }
-        // Objects destroyed meanwhile leave the pool.
-        pool.RemoveAll(go => go == null);
         return pool;
     }
 

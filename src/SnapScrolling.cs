@@ -120,13 +120,7 @@ public class SnapScrolling : MonoBehaviour, IPointerDownHandler, IDragHandler, I
             activePanel.StartCoroutine(activePanel.ChangingImage());
 
         txt_score.text = Global.langSystem.s_score + ": " + activePanel.score;
-        txt_time.text = Global.langSystem.s_time + ": " + FormatTime(activePanel.time);
-    }
-
-    static string FormatTime(float t)
-    {
-        int sec = Mathf.Max(0, (int)t);
-        return (sec / 60) + ":" + (sec % 60).ToString("00");
+        txt_time.text = Global.langSystem.s_time + ": " + activePanel.time;
     }
 
     /// <summary>
