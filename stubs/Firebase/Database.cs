@@ -1,6 +1,6 @@
 // Stand-in for the Firebase Realtime Database (Firebase.Database), the game's server: one in-memory
-// JSON tree. SetRawJsonValueAsync stores JSON at a path (null removes it), GetValueAsync returns a
-// snapshot of what is stored there. Both complete at once; a continuation given to the task that
+// JSON tree. SetRawJsonValueAsync stores JSON at a path, GetValueAsync returns a snapshot of what is
+// stored there. Both complete at once; a continuation given to the task that
 // GetValueAsync returns runs at once on the caller's thread.
 using System;
 using System.Collections.Generic;
@@ -49,11 +49,6 @@ namespace Firebase.Database
 		public Task SetRawJsonValueAsync(string jsonValue)
 		{
 			JsonNode value = JsonNode.Parse(jsonValue);
-			if (keys.Length == 0)
-			{
-				database.root = value as JsonObject ?? new JsonObject();
-				return Task.CompletedTask;
-			}
 			JsonObject node = database.root;
 			for (int i = 0; i < keys.Length - 1; i++)
 			{
@@ -64,10 +59,7 @@ namespace Firebase.Database
 				}
 				node = next;
 			}
-			if (value == null)
-				node.Remove(keys[keys.Length - 1]);
-			else
-				node[keys[keys.Length - 1]] = value;
+			node[keys[keys.Length - 1]] = value;
 			return Task.CompletedTask;
 		}
 
@@ -129,43 +121,24 @@ namespace Firebase.Database
 				if (node is JsonObject o)
 					foreach (KeyValuePair<string, JsonNode> pair in o)
 						yield return new DataSnapshot(pair.Value);
-				else if (node is JsonArray a)
-					foreach (JsonNode item in a)
-						yield return new DataSnapshot(item);
 			}
 		}
 
-		public long ChildrenCount => node is JsonObject o ? o.Count : node is JsonArray a ? a.Count : 0;
+		public long ChildrenCount => node is JsonObject o ? o.Count : 0;
 
-		// null, a string, a long or double, a bool, a Dictionary<string, object> or a List<object>.
+		// A stored leaf: a string, a long or double, a bool. null where nothing is stored, and for an
+		// object or array (the game reads the values of leaves only).
 		public object Value => ToValue(node);
 
 		internal static JsonNode ChildNode(JsonNode node, string key)
 		{
-			if (node is JsonObject o)
-				return o[key];
-			if (node is JsonArray a && int.TryParse(key, out int i) && i >= 0 && i < a.Count)
-				return a[i];
-			return null;
+			return node is JsonObject o ? o[key] : null;
 		}
 
 		static object ToValue(JsonNode n)
 		{
-			switch (n)
-			{
-				case null:
-					return null;
-				case JsonObject o:
-					var dict = new Dictionary<string, object>();
-					foreach (KeyValuePair<string, JsonNode> pair in o)
-						dict[pair.Key] = ToValue(pair.Value);
-					return dict;
-				case JsonArray a:
-					var list = new List<object>();
-					foreach (JsonNode item in a)
-						list.Add(ToValue(item));
-					return list;
-			}
+			if (n == null)
+				return null;
 			switch (n.GetValueKind())
 			{
 				case JsonValueKind.String:

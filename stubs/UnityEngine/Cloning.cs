@@ -21,12 +21,6 @@ namespace UnityEngine
 		{
 			if (original == null) throw new ArgumentException("The Object you want to instantiate is null.");
 			GameObject source = original as GameObject ?? (original as Component)?.gameObject;
-			if (source == null)
-			{
-				Object copy = original.ShallowCopy();
-				copy.name = original.name + "(Clone)";
-				return copy;
-			}
 
 			var map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
 			GameObject root = CloneTree(source, map);

@@ -74,7 +74,6 @@ namespace UnityEngine
 			else if (type == typeof(double)) sb.Append(((double)value).ToString("R", CultureInfo.InvariantCulture));
 			else if (type.IsEnum) sb.Append(Convert.ToInt64(value).ToString(CultureInfo.InvariantCulture));
 			else if (type.IsPrimitive || type == typeof(decimal)) sb.Append(Convert.ToString(value, CultureInfo.InvariantCulture));
-			else if (typeof(Object).IsAssignableFrom(type)) sb.Append("{\"instanceID\":").Append(value is Object o && o ? o.GetInstanceID() : 0).Append('}');
 			else if (type.IsArray || Cloning.IsList(type))
 			{
 				Type et = Cloning.ElementType(type);
@@ -111,7 +110,6 @@ namespace UnityEngine
 			if (type.IsEnum) return e.ValueKind == JsonValueKind.Number ? Enum.ToObject(type, e.GetInt64()) : existing;
 			if (type.IsPrimitive || type == typeof(decimal))
 				return e.ValueKind == JsonValueKind.Number ? Convert.ChangeType(e.GetDouble(), type, CultureInfo.InvariantCulture) : existing;
-			if (typeof(Object).IsAssignableFrom(type)) return existing;
 			if (type.IsArray || Cloning.IsList(type))
 			{
 				if (e.ValueKind != JsonValueKind.Array) return existing;

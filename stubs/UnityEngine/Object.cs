@@ -7,9 +7,6 @@ namespace UnityEngine
 {
 	public class Object
 	{
-		static int nextId;
-
-		int instanceId = --nextId;
 		string objectName = "";
 
 		// Set once the engine has destroyed the object; from then on it compares equal to null.
@@ -23,16 +20,6 @@ namespace UnityEngine
 
 		internal virtual string GetObjectName() => objectName;
 		internal virtual void SetObjectName(string value) => objectName = value;
-
-		public int GetInstanceID() => instanceId;
-
-		// A field-by-field copy with its own id (Instantiate of an object that is not a GameObject).
-		internal Object ShallowCopy()
-		{
-			var copy = (Object)MemberwiseClone();
-			copy.instanceId = --nextId;
-			return copy;
-		}
 
 		public override string ToString() => $"{name} ({GetType().FullName})";
 

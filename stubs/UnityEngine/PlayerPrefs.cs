@@ -28,8 +28,7 @@ namespace UnityEngine
 
 		public static bool HasKey(string key) => Values.ContainsKey(key);
 
-		public static string GetString(string key) => GetString(key, "");
-		public static string GetString(string key, string defaultValue) => Values.TryGetValue(key, out string v) ? v : defaultValue;
+		public static string GetString(string key) => Values.TryGetValue(key, out string v) ? v : "";
 
 		public static void SetString(string key, string value)
 		{

@@ -218,8 +218,8 @@ public class MenuTests : GameTest
         OpenMenu();
         Do("call MainMenu OpenPage Help", "wait 1");
         Help_Effects help = Find<Help_Effects>("Help_Effects");
-        Assert.Equal((9, 9, 4, 3, 2, 4), (help.negative.transform.childCount, help.positive.transform.childCount, help.balls.transform.childCount,
-            help.monet.transform.childCount, help.shootBall.transform.childCount, help.weapon.transform.childCount));
+        Assert.Equal(new[] { 9, 9, 4, 3, 2, 4 }, new[] { help.negative, help.positive, help.balls, help.monet, help.shootBall, help.weapon }
+            .Select(category => category.transform.Cast<Transform>().Count()));
         Assert.Equal("<b>Weak balls</b>\nBalls deal half damage for a while", help.negative.transform.GetChild(0).GetComponent<Help_Effects_Record>().txt.text);
         Assert.Equal("<b>Plasma gun</b>\nFor a while the paddle fires plasma that damages the cubes in an area",
             help.weapon.transform.GetChild(3).GetComponent<Help_Effects_Record>().txt.text);

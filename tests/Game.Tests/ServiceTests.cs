@@ -75,7 +75,7 @@ public class ServiceTests : GameTest
         Global.chapterScores = Enumerable.Range(1, chapters).Select(c => new SecureInt(100 * c)).ToList();
         Global.chapterTime = Enumerable.Range(1, chapters).Select(c => new SecureFloat(10 * c)).ToList();
         Global.SaveUserData();
-        Assert.Equal(chapters == 9, Server("scores/summary/" + Global.u_id).Value != null);
+        Assert.Equal(chapters == 9, Server("scores/summary/" + Global.u_id).ChildrenCount > 0);
         FirebaseDatabase.DefaultInstance.GetReference("scores/summary/other")
             .SetRawJsonValueAsync("{\"nameUser\":\"Other\",\"score\":99999,\"time\":1,\"cntFinish\":8}");
 
@@ -187,7 +187,7 @@ public class ServiceTests : GameTest
     {
         StartLevel(1);
         TapAndLaunch();
-        TrailRenderer trail = Find<Ball>("Ball").trail_default.GetComponentInChildren<TrailRenderer>();
+        TrailRenderer trail = Find<Ball>("Ball").trail_default.GetComponentsInChildren<TrailRenderer>()[0];
         float time = trail.time, width = trail.widthMultiplier;
 
         EffectMaster.instance.Start_Action_Effect(Consts.t_e_sizeBall_up);
