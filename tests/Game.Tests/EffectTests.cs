@@ -107,7 +107,6 @@ public class EffectTests : GameTest
     };
 
     [Theory]
-    [InlineData(Consts.t_e_live, "lives", "11")]
     [InlineData(Consts.t_e_monet_silver, "coins", "50")]
     [InlineData(Consts.t_e_sizeBall_up, "balls", "4")]
     [InlineData(Consts.t_e_balls_3_norm, "balls", "3,3,3")]

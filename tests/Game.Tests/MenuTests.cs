@@ -28,8 +28,6 @@ public class MenuTests : GameTest
             case "Shop": return Menu.shop;
             case "Help": return Menu.help;
             case "Gift": return Menu.gift;
-            case "Credits": return Menu.credits;
-            case "NewGame_OptionLevel": return Menu.newGame;
             default: return Menu.graphicSettings;
         }
     }
@@ -41,7 +39,7 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void Start_signs_in_a_new_user_and_a_restart_loads_it()
+    public void StartSignsInANewUserAndARestartLoadsIt()
     {
         StartMenu();
         Welcome w = Find<Welcome>("Welcome");
@@ -59,7 +57,7 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void Russian_system_language_loads_ru_texts()
+    public void RussianSystemLanguageLoadsRuTexts()
     {
         Application.systemLanguage = SystemLanguage.Russian;
         StartMenu();
@@ -70,10 +68,8 @@ public class MenuTests : GameTest
     [InlineData("Shop")]
     [InlineData("Help")]
     [InlineData("Gift")]
-    [InlineData("Credits")]
-    [InlineData("NewGame_OptionLevel")]
     [InlineData("Settings_Graphics")]
-    public void Menu_shows_currency_opens_each_page_and_Escape_returns(string page)
+    public void MenuShowsCurrencyOpensEachPageAndEscapeReturns(string page)
     {
         OpenMenu();
         Assert.Equal(("2500", "25"), (Menu.txt_money.text, Menu.txt_dollar.text));
@@ -87,7 +83,7 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void Escape_steps_back_one_page_at_a_time()
+    public void EscapeStepsBackOnePageAtATime()
     {
         OpenMenu();
         Do("call MainMenu OpenPage NewGame_OptionLevel", "call ChapterSelect Choose 1", "call SettingsGameParams OpenWindow 2");
@@ -111,7 +107,7 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void Shop_sells_a_bonus_for_coins_or_dollars()
+    public void ShopSellsABonusForCoinsOrDollars()
     {
         OpenMenu();
         Do("call MainMenu OpenPage Shop", "call Shop OpenWindow 1", "wait 1", "call Shop OpenWindowBuy 0", "call Shop ValueUp", "call Shop Buy_for_monets");
@@ -128,7 +124,7 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void Shop_quantity_is_limited_by_free_room_and_by_money()
+    public void ShopQuantityIsLimitedByFreeRoomAndByMoney()
     {
         OpenMenu();
         Global.SetValueInvEffects(1, new SecureInt(3));
@@ -154,7 +150,7 @@ public class MenuTests : GameTest
     [Theory]
     [InlineData(0, Consts.CountCurrencyDollar.small)]
     [InlineData(3, Consts.CountCurrencyDollar.veryBig)]
-    public void Shop_currency_stays_unpaid_unless_the_store_pays(int row, Consts.CountCurrencyDollar pack)
+    public void ShopCurrencyStaysUnpaidUnlessTheStorePays(int row, Consts.CountCurrencyDollar pack)
     {
         OpenMenu();
         string buy = "call CurrencyScroll/Shop_Item_Currency(Clone)#" + row + "/btn_buy onClick";
@@ -172,13 +168,13 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void Gift_gives_a_reward_then_a_30_minute_wait_that_survives_a_restart()
+    public void GiftGivesARewardThenA30MinuteWaitThatSurvivesARestart()
     {
         OpenMenu();
         Do("call MainMenu OpenPage Gift", "wait 2");
         Gift gift = Find<Gift>("Gift");
         Assert.Equal("Bonus ready", gift.txt_main.text);
-        Do("call Gift PlayAdVideo", "wait 1");
+        Do("call btn_AdMobVideo onClick", "wait 1");
         Assert.Equal("Bonus received", gift.txt_main.text);
         Assert.True(Global.money.GetValue() > 2500 || Global.dollar.GetValue() > 25 || Global.invEffects.Values.Sum(v => v.GetValue()) == 1);
         DateTime last = DateTime.ParseExact(Global.dateLastAd.GetValue(), DateFormat, CultureInfo.InvariantCulture);
@@ -200,7 +196,7 @@ public class MenuTests : GameTest
     [InlineData(Consts.timeBetweenRewardAds - 1, true, false)]
     [InlineData(Consts.timeBetweenRewardAds + 1, true, true)]
     [InlineData(Consts.timeBetweenRewardAds + 1, false, false)]
-    public void Gift_is_ready_only_after_the_wait_and_online(int minutesAgo, bool online, bool ready)
+    public void GiftIsReadyOnlyAfterTheWaitAndOnline(int minutesAgo, bool online, bool ready)
     {
         OpenMenu();
         Global.dateLastAd.SetValue(DateTime.UtcNow.AddMinutes(-minutesAgo).ToString(DateFormat, CultureInfo.InvariantCulture));
@@ -213,24 +209,26 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void Help_lists_every_effect_from_the_language_file()
+    public void HelpListsEveryEffectFromTheLanguageFile()
     {
         OpenMenu();
         Do("call MainMenu OpenPage Help", "wait 1");
         Help_Effects help = Find<Help_Effects>("Help_Effects");
-        Assert.Equal(new[] { 9, 9, 4, 3, 2, 4 }, new[] { help.negative, help.positive, help.balls, help.monet, help.shootBall, help.weapon }
-            .Select(category => category.transform.Cast<Transform>().Count()));
-        Assert.Equal("<b>Weak balls</b>\nBalls deal half damage for a while", help.negative.transform.GetChild(0).GetComponent<Help_Effects_Record>().txt.text);
-        Assert.Equal("<b>Plasma gun</b>\nFor a while the paddle fires plasma that damages the cubes in an area",
-            help.weapon.transform.GetChild(3).GetComponent<Help_Effects_Record>().txt.text);
-        Assert.Equal(("Bonuses", "Negative", "Weapons"), (help.txt_name.text, help.txt_negative.text, help.txt_weapon.text));
+        LangSystem ls = Global.langSystem;
+        var groups = new[] { (help.negative, ls.effects_name_negative, ls.effects_negative), (help.positive, ls.effects_name_positive, ls.effects_positive),
+            (help.balls, ls.effects_name_balls, ls.effects_balls), (help.monet, ls.effects_name_monet, ls.effects_monet),
+            (help.shootBall, ls.effects_name_shootBall, ls.effects_shootBall), (help.weapon, ls.effects_name_weapon, ls.effects_weapon) };
+        foreach (var (group, names, descriptions) in groups)
+            Assert.Equal(names.Zip(descriptions, (name, description) => "<b>" + name + "</b>\n" + description),
+                group.transform.Cast<Transform>().Select(record => record.GetComponent<Help_Effects_Record>().txt.text));
+        Assert.Equal((ls.s_effects, ls.s_negative, ls.s_weapon), (help.txt_name.text, help.txt_negative.text, help.txt_weapon.text));
         Assert.True(help.scroll.gameObject.activeSelf);
         Do("call Help_Effects Back");
         AssertClosed(Menu.help);
     }
 
     [Fact]
-    public void Credits_show_their_labels_and_close()
+    public void CreditsShowTheirLabelsAndClose()
     {
         OpenMenu();
         Do("call MainMenu OpenPage Credits");
@@ -241,7 +239,7 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void Chapter_select_snaps_to_the_dragged_panel_and_a_locked_chapter_cannot_be_chosen()
+    public void ChapterSelectSnapsToTheDraggedPanelAndALockedChapterCannotBeChosen()
     {
         OpenMenu();
         Global.lastFinishChapter = 2;
@@ -262,7 +260,7 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void New_game_plays_the_chosen_chapter_difficulty_and_effects()
+    public void NewGamePlaysTheChosenChapterDifficultyAndEffects()
     {
         OpenMenu();
         Global.lastFinishChapter = 1;
@@ -276,7 +274,7 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void Graphics_preset_sets_the_sliders_and_Apply_sets_and_saves_it()
+    public void GraphicsPresetSetsTheSlidersAndApplySetsAndSavesIt()
     {
         OpenMenu();
         Do("call MainMenu OpenPage Settings_Graphics", "call GraphicSettings ChooseQuality 5");
@@ -297,7 +295,7 @@ public class MenuTests : GameTest
     [Theory]
     [InlineData(true, 9999)]
     [InlineData(false, 25)]
-    public void Favor_list_gives_its_users_9999_dollars(bool listed, int dollars)
+    public void FavorListGivesItsUsers9999Dollars(bool listed, int dollars)
     {
         OpenMenu();
         FirebaseDatabase.DefaultInstance.GetReference("favor/someone_else").SetRawJsonValueAsync("true");

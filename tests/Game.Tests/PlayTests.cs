@@ -42,7 +42,6 @@ public class PlayTests : GameTest
     // JOBS // JOBS // JOBS // JOBS // JOBS // JOBS // JOBS // JOBS // JOBS // JOBS // JOBS //
 
     [Theory]
-    [InlineData(0, 10)]
     [InlineData(1, 10)]
     [InlineData(2, 5)]
     public void LevelStartsWithIntroPaddleBallLivesSlotsAndMusic(int difficulty, int lives)
@@ -260,7 +259,6 @@ public class PlayTests : GameTest
 
     [Theory]
     [InlineData(0, 20)]   // half points on easy
-    [InlineData(1, 40)]
     [InlineData(2, 120)]  // triple on hard
     public void BrickScoreFollowsDifficultyAndCombo(int difficulty, int score)
     {

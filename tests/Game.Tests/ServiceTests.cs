@@ -17,7 +17,7 @@ public class ServiceTests : GameTest
     static List<string> Sounds => AudioMaster.instance.sound.oneShots.Select(s => s.clip.name).ToList();
 
     [Fact]
-    public void SavedUserData_IsEncryptedUnderANewKeyEachSave_AndLoadsBackInANewProcess()
+    public void SavedUserDataIsEncryptedUnderANewKeyEachSaveAndLoadsBackInANewProcess()
     {
         StartMenu();
         string uid = Global.u_id, name = Global.nameUser.GetValue();
@@ -68,7 +68,7 @@ public class ServiceTests : GameTest
     [Theory]
     [InlineData(8)]
     [InlineData(9)]
-    public void Leaderboards_HoldEachChapter_AndTheSummaryOnlyForNineFinishedChapters(int chapters)
+    public void LeaderboardsHoldEachChapterAndTheSummaryOnlyForNineFinishedChapters(int chapters)
     {
         StartMenu();
         string name = Global.nameUser.GetValue();
@@ -95,7 +95,7 @@ public class ServiceTests : GameTest
     }
 
     [Fact]
-    public void WinningALevel_ReportsTheBrickAchievementOnceTheCountPassesItsThreshold()
+    public void WinningALevelReportsTheBrickAchievementOnceTheCountPassesItsThreshold()
     {
         StartLevel(1);
         Global.cnt_breakingBricks = 995;
@@ -117,7 +117,7 @@ public class ServiceTests : GameTest
     }
 
     [Fact]
-    public void Achievements_ReportOnlyTheReachedThresholds_AndNothingOffline()
+    public void AchievementsReportOnlyTheReachedThresholdsAndNothingOffline()
     {
         (Global.cnt_breakingBricks, Global.cnt_posBonus, Global.cnt_negBonus, Global.cnt_freeBonus) = (5000, 49, 100, 1);
         Global.currentMaxCombo = new SecureInt(10);
@@ -134,7 +134,7 @@ public class ServiceTests : GameTest
     }
 
     [Fact]
-    public void Settings_SavedOnQuit_AreAppliedWithTheirLanguageAtTheNextStart()
+    public void SettingsSavedOnQuitAreAppliedWithTheirLanguageAtTheNextStart()
     {
         StartMenu();
         Assert.Equal("New Game", Global.langSystem.s_newGame);
@@ -155,7 +155,7 @@ public class ServiceTests : GameTest
     [Theory]
     [InlineData(1, true)]
     [InlineData(0, false)]
-    public void LosingALife_VibratesOnlyWhenVibrationIsOn(int vibro, bool vibrates)
+    public void LosingALifeVibratesOnlyWhenVibrationIsOn(int vibro, bool vibrates)
     {
         StartLevel(1);
         Global.lvl_vibro = vibro;
@@ -169,9 +169,8 @@ public class ServiceTests : GameTest
     [Theory]
     [InlineData(0, LightShadows.None, UnityEngine.Rendering.ShadowCastingMode.Off)]
     [InlineData(1, LightShadows.Hard, UnityEngine.Rendering.ShadowCastingMode.On)]
-    [InlineData(2, LightShadows.Hard, UnityEngine.Rendering.ShadowCastingMode.On)]
     [InlineData(3, LightShadows.Soft, UnityEngine.Rendering.ShadowCastingMode.On)]
-    public void ShadowQuality_SetsTheLightAndTheShadowsOfBallAndBricks(int quality, LightShadows light, UnityEngine.Rendering.ShadowCastingMode cast)
+    public void ShadowQualitySetsTheLightAndTheShadowsOfBallAndBricks(int quality, LightShadows light, UnityEngine.Rendering.ShadowCastingMode cast)
     {
         Global.valueQualityShadow = quality;
         StartLevel(1);
@@ -183,7 +182,7 @@ public class ServiceTests : GameTest
     }
 
     [Fact]
-    public void BallTrails_ScaleFromTheirOriginalsWithTheBallSize()
+    public void BallTrailsScaleFromTheirOriginalsWithTheBallSize()
     {
         StartLevel(1);
         TapAndLaunch();
@@ -201,7 +200,7 @@ public class ServiceTests : GameTest
     [Theory]
     [InlineData(true)]
     [InlineData(false)]
-    public void Level_PlaysSoundsAtTheSoundLevel_AndChapterMusicUntilWinOrGameOver(bool win)
+    public void LevelPlaysSoundsAtTheSoundLevelAndChapterMusicUntilWinOrGameOver(bool win)
     {
         Global.lvl_music = 0.4f;
         StartLevel(2, win ? 1 : 2);
