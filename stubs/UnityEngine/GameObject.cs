@@ -47,11 +47,7 @@ namespace UnityEngine
 		public bool activeInHierarchy => activeFlag && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
 
 		[Obsolete("Use activeSelf / activeInHierarchy / SetActive")]
-		public bool active
-		{
-			get => activeInHierarchy;
-			set => SetActive(value);
-		}
+		public bool active => activeInHierarchy;
 
 		public void SetActive(bool value)
 		{

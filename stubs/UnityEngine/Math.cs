@@ -18,12 +18,8 @@ namespace UnityEngine
 
 		public static Vector2 operator -(Vector2 a, Vector2 b) => new Vector2(a.x - b.x, a.y - b.y);
 		public static Vector2 operator /(Vector2 a, float d) => new Vector2(a.x / d, a.y / d);
-		public static bool operator ==(Vector2 a, Vector2 b) => (a - b).magnitude < 1e-5f;
-		public static bool operator !=(Vector2 a, Vector2 b) => !(a == b);
 		public static implicit operator Vector2(Vector3 v) => new Vector2(v.x, v.y);
 
-		public override bool Equals(object o) => o is Vector2 v && x == v.x && y == v.y;
-		public override int GetHashCode() => x.GetHashCode() ^ (y.GetHashCode() << 2);
 		public override string ToString() => $"({x:F1}, {y:F1})";
 	}
 
@@ -41,18 +37,12 @@ namespace UnityEngine
 		public static Vector3 one => new Vector3(1, 1, 1);
 
 		public float magnitude => (float)Math.Sqrt(x * x + y * y + z * z);
-		public float sqrMagnitude => x * x + y * y + z * z;
 		public Vector3 normalized { get { float m = magnitude; return m > 1e-5f ? this / m : zero; } }
 
 		public static Vector3 operator +(Vector3 a, Vector3 b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
 		public static Vector3 operator -(Vector3 a, Vector3 b) => new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
 		public static Vector3 operator *(Vector3 a, float d) => new Vector3(a.x * d, a.y * d, a.z * d);
 		public static Vector3 operator /(Vector3 a, float d) => new Vector3(a.x / d, a.y / d, a.z / d);
-		public static bool operator ==(Vector3 a, Vector3 b) => (a - b).sqrMagnitude < 1e-10f;
-		public static bool operator !=(Vector3 a, Vector3 b) => !(a == b);
-
-		public override bool Equals(object o) => o is Vector3 v && x == v.x && y == v.y && z == v.z;
-		public override int GetHashCode() => x.GetHashCode() ^ (y.GetHashCode() << 2) ^ (z.GetHashCode() >> 2);
 		public override string ToString() => $"({x:F1}, {y:F1}, {z:F1})";
 	}
 
