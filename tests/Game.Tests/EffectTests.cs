@@ -104,6 +104,7 @@ public class EffectTests : GameTest
         ["k_dmg"] = GM.K_dmg + "",
         ["speed"] = GM.Speed + "",
         ["icons"] = GM.list_effects_active.Count + "",
+        ["bricks"] = GM.list_bricks.Sum(b => b.Health) + "",
     };
 
     [Theory]
@@ -113,12 +114,21 @@ public class EffectTests : GameTest
     [InlineData(Consts.t_e_balls_3_norm, "balls", "3,3,3")]
     [InlineData(Consts.t_e_balls_5_small, "balls", "1,1,1,1,1")]
     [InlineData(Consts.t_e_sizePaddle_low, "paddle", "2")]
-    public void InstantEffectChangesExactlyWhatItNames(int type, string key, string value)
+    [InlineData(Consts.t_e_sizePaddle_up, "paddle", "4")]
+    [InlineData(Consts.t_e_death, "lives", "9")]
+    [InlineData(Consts.t_e_explosion_balls, "balls", "", "lives", "9")]
+    [InlineData(Consts.t_e_explosion_bricks, "bricks", "46")]
+    [InlineData(Consts.t_e_random, "lives", "11")]
+    public void InstantEffectChangesExactlyWhatItNames(int type, params string[] changes)
     {
         StartLevel(1);
         TapAndLaunch();
+        // The ball among the bricks; random (31) draws from chapter 1's list, here the life alone
+        GM.list_balls[0].transform.position = Find<Brick>("Brick_1").transform.position;
+        Global.chapterEffects[0] = new[] { Consts.t_e_live };
         var expected = Snapshot();
-        expected[key] = value;
+        for (int i = 0; i < changes.Length; i += 2)
+            expected[changes[i]] = changes[i + 1];
 
         Catch(type);
         Do("wait 0.3");
@@ -130,7 +140,8 @@ public class EffectTests : GameTest
     {
         Ball b = GM.list_balls[0];
         return $"magnet {GM.magnet}, speed {GM.Speed}, paddle speed {GM.SpeedPaddle}, inversion {GM.invControl}, ball {b.type} "
-            + $"{b.GetComponent<SphereCollider>().isTrigger}, pistol {GM.paddle.go_Pistol_1.GetComponent<Shoot>().run} {GM.paddle.point_Left.activeSelf}";
+            + $"{b.GetComponent<SphereCollider>().isTrigger}, shooting {string.Join(",", Object.FindObjectsOfType<Shoot>().Where(s => s.run).Select(s => s.name))}, "
+            + $"points {string.Join(",", GM.paddle.transform.Cast<Transform>().Where(t => t.name.StartsWith("point_") && t.gameObject.activeSelf).Select(t => t.name))}";
     }
 
     [Theory]
@@ -140,6 +151,9 @@ public class EffectTests : GameTest
     [InlineData(Consts.t_e_ball_omega, 15)]
     [InlineData(Consts.t_e_speedPaddle_low, 10)]
     [InlineData(Consts.t_e_inversion, 10)]
+    [InlineData(Consts.t_e_rocket, 10)]
+    [InlineData(Consts.t_e_plasmagun, 10)]
+    [InlineData(Consts.t_e_shoot_spiral_blue, 10)]
     public void TimedEffectEndsWithExactlyTheStateItFound(int type, float duration)
     {
         StartLevel(1);
@@ -152,6 +166,40 @@ public class EffectTests : GameTest
 
         Do("wait 1");
         Assert.Equal(before, State());
+    }
+
+    // Ball types exclude each other: the running one ends (and is undone) before the new one starts
+    [Fact]
+    public void FireBallCaughtWhileOmegaRunsEndsOmegaFirst()
+    {
+        StartLevel(1);
+        TapAndLaunch();
+        Catch(Consts.t_e_ball_omega);
+        Do("wait 5");
+
+        Catch(Consts.t_e_ball_fire);
+        Assert.Equal(Consts.t_e_ball_fire, Assert.Single(GM.list_effects_active).type);
+        Assert.Equal(Consts.Balls.fire, GM.list_balls[0].type);
+
+        Do("wait 15.5");
+        Assert.Empty(GM.list_effects_active);
+        Assert.Equal(Consts.Balls.ball_default, GM.list_balls[0].type);
+    }
+
+    // The pistol's mount points are the automatic's outer two: they stay shown while it runs
+    [Fact]
+    public void PistolEndingWhileTheAutomaticRunsKeepsTheSharedMountPoints()
+    {
+        StartLevel(1);
+        TapAndLaunch();
+        Catch(Consts.t_e_pistol);
+        Do("wait 5");
+        Catch(Consts.t_e_automatic);
+
+        Do("wait 5.5");
+        Assert.Equal(Consts.t_e_automatic, Assert.Single(GM.list_effects_active).type);
+        Assert.EndsWith("shooting go_Automatic_1,go_Automatic_2,go_Automatic_3,go_Automatic_4, "
+            + "points point_Left,point_Right,point_Center_Left,point_Center_Right", State());
     }
 
     [Fact]

@@ -209,12 +209,13 @@ public class LevelFlowTests : GameTest
     }
 
     // Finishing level 5 records the chapter finished, grants the achievements of chapters 1..c and
-    // rolls to the next chapter (Choose panel); past chapter 9 the game goes back to the menu
+    // rolls to the next chapter (Choose panel: play it, or go to the menu's shop); past chapter 9
+    // the game goes back to the menu
     [Theory]
-    [InlineData(3, 2, 4, 3, Consts.ActivePage.Choose)]
-    [InlineData(4, 7, 5, 7, Consts.ActivePage.Choose)]
-    [InlineData(9, 8, -1, 9, Consts.ActivePage.MainMenu)]
-    public void ChapterEndRollsToTheNextChapter(int chapter, int lastFinished, int nextChapter, int lastFinishedAfter, Consts.ActivePage pageAfterNext)
+    [InlineData(3, 2, 4, 3, Consts.ActivePage.Choose, "ToNextChapter")]
+    [InlineData(4, 7, 5, 7, Consts.ActivePage.Choose, "ToShop")]
+    [InlineData(9, 8, -1, 9, Consts.ActivePage.MainMenu, null)]
+    public void ChapterEndRollsToTheNextChapter(int chapter, int lastFinished, int nextChapter, int lastFinishedAfter, Consts.ActivePage pageAfterNext, string choice)
     {
         StartLastLevel(chapter);
         Global.lastFinishChapter = lastFinished;
@@ -228,10 +229,16 @@ public class LevelFlowTests : GameTest
 
         Do("call PauseMenu Nextlevel", "wait 1");
         Assert.Equal(pageAfterNext, Global.numActivePage);
-        if (pageAfterNext == Consts.ActivePage.Choose)
+        if (choice == "ToNextChapter")
         {
             Do("call Choose ToNextChapter", "wait 2.5");
             Assert.Equal("Chapter " + nextChapter + "\nLevel 1", GM.infoUI.txt_Chapter_Level.text);
+        }
+        if (choice == "ToShop")
+        {
+            Do("call Choose ToShop", "wait 2.5");
+            Assert.Equal(Consts.ActivePage.Shop, Global.numActivePage);
+            Assert.True(Find<MainMenu>("MainMenu").shop.activeInHierarchy);
         }
     }
 
