@@ -9,7 +9,7 @@ namespace UnityEngine.Purchasing
 
 	public enum PurchaseProcessingResult { Complete }
 
-	public enum PurchaseFailureReason { ProductUnavailable, PaymentDeclined }
+	public enum PurchaseFailureReason { PaymentDeclined }
 
 	public enum InitializationFailureReason { }
 
@@ -119,14 +119,7 @@ namespace UnityEngine.Purchasing
 
 		public void InitiatePurchase(string productId)
 		{
-			ProductDefinition definition = products.Find(d => d.id == productId);
-			if (definition == null)
-			{
-				listener.OnPurchaseFailed(new Product(new ProductDefinition(productId, ProductType.Consumable)), PurchaseFailureReason.ProductUnavailable);
-				return;
-			}
-
-			Product product = new Product(definition);
+			Product product = new Product(products.Find(d => d.id == productId));
 			if (!payNext)
 			{
 				listener.OnPurchaseFailed(product, PurchaseFailureReason.PaymentDeclined);
