@@ -23,6 +23,12 @@ public class PurchaseMaster : MonoBehaviour, IStoreListener
         UnityPurchasing.Initialize(this, builder);
     }
 
+    void OnDestroy()
+    {
+        // The handlers belong to this menu scene's objects
+        OnPurchaseConsumable = null;
+    }
+
     public void BuyConsumable(int i)
     {
         if (storeController == null)

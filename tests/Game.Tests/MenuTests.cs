@@ -157,6 +157,8 @@ public class MenuTests : GameTest
         Do("call MainMenu OpenPage Shop", "call Shop OpenWindow 2", "wait 0.5", buy);
         Assert.Equal(25, Global.dollar.GetValue());
 
+        OpenMenu(); // loaded again, as the return from a level does
+        Do("call MainMenu OpenPage Shop", "call Shop OpenWindow 2", "wait 0.5");
         StoreStandIn.PayNextPurchase();
         Do(buy);
         int paid = 25 + (int)pack;
