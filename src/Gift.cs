@@ -82,11 +82,11 @@ public class Gift : MonoBehaviour, IRewardedVideoAdListener {
 		txt_main.transform.localPosition = new Vector3 (posX_txt_main_load, txt_main.transform.localPosition.y, txt_main.transform.localPosition.z);
 		// Round-tripping through the same format drops sub-second ticks, so the countdown compares
 		// whole seconds against the stored timestamp, which was also saved at second precision.
-		DateTime dateNow = DateTime.ParseExact (DateTime.UtcNow.ToString ("MM-dd-yyyy HH:mm:ss"), "MM-dd-yyyy HH:mm:ss", CultureInfo.InvariantCulture);
+		DateTime dateNow = DateTime.ParseExact (DateTime.UtcNow.ToString ("MM-dd-yyyy HH:mm:ss", CultureInfo.InvariantCulture), "MM-dd-yyyy HH:mm:ss", CultureInfo.InvariantCulture);
 		// A stored time in the future (clock changed back) keeps this loop running until real time
 		// catches up; a missing or unparseable value falls back to 2000, so the loop is skipped.
 		while (dateNow < (dateLastAd.AddMinutes (30))) {
-			dateNow = DateTime.ParseExact (DateTime.UtcNow.ToString ("MM-dd-yyyy HH:mm:ss"), "MM-dd-yyyy HH:mm:ss", CultureInfo.InvariantCulture);
+			dateNow = DateTime.ParseExact (DateTime.UtcNow.ToString ("MM-dd-yyyy HH:mm:ss", CultureInfo.InvariantCulture), "MM-dd-yyyy HH:mm:ss", CultureInfo.InvariantCulture);
 			TimeSpan ts = dateLastAd.AddMinutes (30) - dateNow;
 			// Only hours, minutes and seconds are shown; with a 30-minute gap Hours stays 0 unless
 			// the stored date lies ahead of now, e.g. 00:29:59 right after a reward.
@@ -184,8 +184,13 @@ public class Gift : MonoBehaviour, IRewardedVideoAdListener {
 
 	public void onRewardedVideoFailedToLoad ()
 	{
-		// Restarts polling so the ready state is only shown once a later load succeeds.
-		StartCoroutine (CheckLoadAdVideo ());
+		// A load failing after the bonus was shown ready disables the button and restarts polling, so
+		// the button is only usable again once a later load succeeds; during the countdown or a
+		// running poll nothing more is started.
+		if (btn_AdMobVideo.interactable) {
+			btn_AdMobVideo.interactable = false;
+			StartCoroutine (CheckLoadAdVideo ());
+		}
 	}
 
 	public void onRewardedVideoShown ()
@@ -201,6 +206,9 @@ public class Gift : MonoBehaviour, IRewardedVideoAdListener {
 
 	public void onRewardedVideoClosed (bool finished)
 	{
+		// Closed before the end: no reward, the bonus is offered again once an ad is loaded.
+		if (!finished)
+			StartCoroutine (CheckLoadAdVideo ());
 	}
 
 	public IEnumerator CalcReward() {
@@ -243,7 +251,7 @@ public class Gift : MonoBehaviour, IRewardedVideoAdListener {
 
 
 		// The timestamp is saved before SaveUserData so the next countdown survives a restart.
-		Global.dateLastAd.SetValue (DateTime.UtcNow.ToString ("MM-dd-yyyy HH:mm:ss"));
+		Global.dateLastAd.SetValue (DateTime.UtcNow.ToString ("MM-dd-yyyy HH:mm:ss", CultureInfo.InvariantCulture));
 		MainMenu.instance.SetCurrency ();
 		yield return null;
 		Global.SaveUserData ();

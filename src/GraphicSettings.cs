@@ -1,6 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 using Firebase.Database;
+using Firebase.Extensions;
 
 public class GraphicSettings : MonoBehaviour
 {
@@ -346,7 +347,7 @@ public class GraphicSettings : MonoBehaviour
         {
             FirebaseDatabase.DefaultInstance
             .GetReference("blade")
-            .GetValueAsync().ContinueWith(task => {
+            .GetValueAsync().ContinueWithOnMainThread(task => {
               if (task.IsFaulted) {
               }
               else if (task.IsCompleted) {

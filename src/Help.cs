@@ -140,7 +140,7 @@ public class Help_Effects : MonoBehaviour
             positive.transform.localPosition = new Vector3(posName.x, posName.y - valueY_Name * 1 - valueY_Record * cntRecords, posName.z);
 			for (int i = 0; i < Global.num_effects_positive.Length; i++) { 
 				cntRecords++;
-                if(!update)
+                if(!update || list_effects_positive.Count <= i)
                 {                    
                     var clone_Eff = Instantiate (prefab, positive.gameObject.transform) as Help_Effects_Record;
                     Help_Effects_Record dp = clone_Eff.GetComponent<Help_Effects_Record> ();
@@ -158,7 +158,7 @@ public class Help_Effects : MonoBehaviour
             for (int i = 0; i < Global.num_effects_balls.Length; i++)
             {
                 cntRecords++;
-                if(!update)
+                if(!update || list_effects_balls.Count <= i)
                 {                    
                     var clone_Eff = Instantiate(prefab, balls.gameObject.transform) as Help_Effects_Record;
                     Help_Effects_Record db = clone_Eff.GetComponent<Help_Effects_Record>();
@@ -176,7 +176,7 @@ public class Help_Effects : MonoBehaviour
             for (int i = 0; i < Global.num_effects_monet.Length; i++)
             {
                 cntRecords++;
-                if(!update)
+                if(!update || list_effects_monet.Count <= i)
                 {                    
                     var clone_Eff = Instantiate(prefab, monet.gameObject.transform) as Help_Effects_Record;
                     Help_Effects_Record dm = clone_Eff.GetComponent<Help_Effects_Record>();
@@ -194,7 +194,7 @@ public class Help_Effects : MonoBehaviour
             for (int i = 0; i < Global.num_effects_shootBall.Length; i++)
             {
                 cntRecords++;
-                if(!update)
+                if(!update || list_effects_shootBall.Count <= i)
                 {                    
                     var clone_Eff = Instantiate(prefab, shootBall.gameObject.transform) as Help_Effects_Record;
                     Help_Effects_Record ds = clone_Eff.GetComponent<Help_Effects_Record>();
@@ -212,7 +212,7 @@ public class Help_Effects : MonoBehaviour
             for (int i = 0; i < Global.num_effects_weapon.Length; i++)
             {
                 cntRecords++;
-                if(!update)
+                if(!update || list_effects_weapon.Count <= i)
                 {                    
                     var clone_Eff = Instantiate(prefab, weapon.gameObject.transform) as Help_Effects_Record;
                     Help_Effects_Record dw = clone_Eff.GetComponent<Help_Effects_Record>();

@@ -92,7 +92,7 @@ public class PanelLevel : MonoBehaviour
             while (imgCurrent.color.a > 0)
             {
                 // The fade-out runs three times as fast as the fade-in.
-                tempColor.a -= 3 * Time.fixedDeltaTime * snapScrolling.ChangeImgSpeed;
+                tempColor.a -= 3 * Time.deltaTime * snapScrolling.ChangeImgSpeed;
                 imgCurrent.color = tempColor;
 
                 // Leaving the panel mid-fade hides the image and ends the cycle.
@@ -123,7 +123,7 @@ public class PanelLevel : MonoBehaviour
         tempColor = imgCurrent.color;
         while (imgCurrent.color.a < 1)
         {
-            tempColor.a += 1 * Time.fixedDeltaTime * snapScrolling.ChangeImgSpeed;
+            tempColor.a += 1 * Time.deltaTime * snapScrolling.ChangeImgSpeed;
             imgCurrent.color = tempColor;
 
             if (this != snapScrolling.activePanel)

@@ -226,7 +226,7 @@ public class Shop : MonoBehaviour {
                 if (windowBuy.activeSelf)
                 {
                     windowBuy.SetActive(false);
-                    txt_name.text = Global.langSystem.s_shop;
+                    txt_name.text = Global.langSystem.s_shopOfBonuses;
                     txt_name.transform.parent = shopBonuses.transform;
                     btn_back.transform.parent = shopBonuses.transform;
                 }
@@ -251,6 +251,9 @@ public class Shop : MonoBehaviour {
             AudioMaster.instance.PlaySoundClick();
 
         windowBuy.SetActive(false);
+        txt_name.text = Global.langSystem.s_shopOfBonuses;
+        txt_name.transform.parent = shopBonuses.transform;
+        btn_back.transform.parent = shopBonuses.transform;
     }
 
     public void OpenWindowBuy(int numRecord)

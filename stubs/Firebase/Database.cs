@@ -1,7 +1,8 @@
 // Stand-in for the Firebase Realtime Database (Firebase.Database), the game's server: one in-memory
 // JSON tree. SetRawJsonValueAsync stores JSON at a path, GetValueAsync returns a snapshot of what is
 // stored there. Both complete at once; a continuation given to the task that
-// GetValueAsync returns runs at once on the caller's thread.
+// GetValueAsync returns runs at once on the caller's thread. Firebase.Extensions'
+// ContinueWithOnMainThread does the same: the game's thread is the main thread.
 using System;
 using System.Collections.Generic;
 using System.Text.Json;
@@ -153,6 +154,17 @@ namespace Firebase.Database
 				default:
 					return null;
 			}
+		}
+	}
+}
+
+namespace Firebase.Extensions
+{
+	public static class TaskExtension
+	{
+		public static Task ContinueWithOnMainThread<T>(this Task<T> task, Action<Task<T>> continuation)
+		{
+			return task.ContinueWith(continuation, TaskContinuationOptions.ExecuteSynchronously);
 		}
 	}
 }

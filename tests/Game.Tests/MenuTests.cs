@@ -117,6 +117,9 @@ public class MenuTests : GameTest
         Assert.Equal("2/5", Find<Shop>("Shop").list_items[0].cnt.text);
         Do("call Shop OpenWindowBuy 0", "call Shop Buy_for_dollars");
         Assert.Equal((24, 3), (Global.dollar.GetValue(), Global.GetValueInvEffects(1).GetValue()));
+        Do("call Shop OpenWindowBuy 0", "call Shop CloseWindowBuy");
+        Shop shop = Find<Shop>("Shop");
+        Assert.Equal(("Shop of Bonuses", true, true), (shop.txt_name.text, shop.txt_name.gameObject.activeInHierarchy, shop.btn_back.activeInHierarchy));
 
         NewProcess();
         StartMenu();
@@ -172,6 +175,14 @@ public class MenuTests : GameTest
     [Fact]
     public void GiftGivesARewardThenA30MinuteWaitThatSurvivesARestart()
     {
+        CultureInfo culture = CultureInfo.CurrentCulture, dotTime = (CultureInfo)CultureInfo.InvariantCulture.Clone();
+        dotTime.DateTimeFormat.TimeSeparator = ".";
+        CultureInfo.CurrentCulture = dotTime; // a device whose clock reads 21.34.07
+        try { GiftRewardAndWait(); } finally { CultureInfo.CurrentCulture = culture; }
+    }
+
+    void GiftRewardAndWait()
+    {
         OpenMenu();
         Do("call MainMenu OpenPage Gift", "wait 2");
         Gift gift = Find<Gift>("Gift");
@@ -183,6 +194,9 @@ public class MenuTests : GameTest
         Assert.InRange((DateTime.UtcNow - last).TotalSeconds, 0, 10);
 
         Do("wait 6");
+        Assert.Matches(@"^00:(29:\d\d|30:00)$", gift.txt_main.text);
+        gift.onRewardedVideoFailedToLoad();
+        Do("wait 2");
         Assert.Matches(@"^00:(29:\d\d|30:00)$", gift.txt_main.text);
         Assert.False(gift.btn_AdMobVideo.interactable);
 
