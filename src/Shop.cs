@@ -448,6 +448,7 @@ public class Shop : MonoBehaviour {
         if (productId == Consts.CountCurrencyDollar.veryBig.ToString()) Global.dollar += 1250;
 
         MainMenu.instance.SetCurrency();
+        Global.SaveUserData();
     }
 
     public void UpdateCntItem()

@@ -170,6 +170,10 @@ public class MenuTests : GameTest
 
         Do(buy);
         Assert.Equal(paid, Global.dollar.GetValue());
+
+        NewProcess();
+        StartMenu();
+        Assert.Equal(paid, Global.dollar.GetValue());
     }
 
     [Fact]
