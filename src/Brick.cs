@@ -78,9 +78,9 @@ public class Brick : MonoBehaviour
         
 
         int lll = 0;
-        while ( lll < GetComponentsInChildren<Brick>().Count() ) {
+        while ( lll < transform.childCount ) {
 
-            var child1 = transform.GetChild(0);
+            var child1 = transform.GetChild(lll);
             if (child1.GetComponent<Brick>()) {
                 child1.parent = null;
                 child1.GetComponent<Rigidbody>().isKinematic = false;

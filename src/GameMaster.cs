@@ -316,7 +316,7 @@ public partial class GameMaster : MonoBehaviour
     void OnApplicationPause(bool pause) {
         // Losing focus pauses only a running level; an already paused or finished level is left as
         // it is.
-        if (!instance.paused && !instance.levelFinished) {
+        if (pause && !instance.paused && !instance.levelFinished) {
             Time.timeScale = 0f;
             paused = true;
             if (AudioMaster.instance) { AudioMaster.instance.PauseMusic(); }

@@ -92,6 +92,8 @@ public class InventoryEffects : MonoBehaviour {
 			AudioMaster.instance.PlaySoundClick ();
 
 		int numSprite = 0;
+		numActiveEffect = type;
+		numActiveRecord = list_items.FindIndex (w => w.typeEffect == type);
 //		ИЩЕМ, ЕСТЬ ЛИ УЖЕ ДАННЫЙ ТИП ЭФФЕКТА В МАССИВЕ ВЫБРАННЫХ ЭФФЕКТОВ, ЕСЛИ ЕСТЬ - ВЫХОДИМ ИЗ ФУНКЦИИ
 		var check = arr_typeChoosedEffects.Where(w => w.GetValue() == type);
 		if (check.Count () > 0)

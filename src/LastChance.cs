@@ -60,8 +60,10 @@ public class LastChance : MonoBehaviour, IRewardedVideoAdListener {
 		GameMaster.instance.ContinueGame_f();
 	}
 
+	IEnumerator checkLoadAdVideo;
+
 	public void PlayVideo(){
-		StartCoroutine (CheckLoadAdVideo ());
+		StartCoroutine (checkLoadAdVideo = CheckLoadAdVideo ());
 	}
 
 	public IEnumerator CheckLoadAdVideo(){
@@ -92,8 +94,11 @@ public class LastChance : MonoBehaviour, IRewardedVideoAdListener {
 
 	public void onRewardedVideoFailedToLoad ()
 	{
-		// A failed load starts another polling loop.
-		StartCoroutine (CheckLoadAdVideo ());
+		// A failed load restarts the polling loop, only while the button's one waits.
+		if (!btn_AdMobVideo.interactable) {
+			StopCoroutine (checkLoadAdVideo);
+			StartCoroutine (checkLoadAdVideo = CheckLoadAdVideo ());
+		}
 	}
 
 	public void onRewardedVideoShown ()
@@ -104,12 +109,16 @@ public class LastChance : MonoBehaviour, IRewardedVideoAdListener {
 	public void onRewardedVideoFinished (int amount, string name)
 	{
 		// The game continues only when the video finishes, after a one-second wait. Closing the
-		// video early does nothing here.
+		// video early gives the window back (onRewardedVideoClosed).
 		StartCoroutine (ContinueGame (1f));
 	}
 
 	public void onRewardedVideoClosed (bool finished)
 	{
-
+		if (!finished) {
+			GameMaster.instance.infoUI.ShowBlackScreen (false);
+			txt_main.text = Global.langSystem.s_lookAdvReceiveBonus;
+			btn_AdMobVideo.interactable = true;
+		}
 	}
 }

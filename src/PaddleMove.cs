@@ -57,7 +57,7 @@ public class PaddleMove : MonoBehaviour {
     {
         // Touches on the upper 40% of the screen are ignored so they can reach the UI and the game
         // field.
-        if (Input.mousePosition.y > Camera.main.pixelHeight * 0.6f)
+        if (Input.touchCount != 2 && Input.mousePosition.y > Camera.main.pixelHeight * 0.6f)
         {
             return;
         }

@@ -104,7 +104,7 @@ public class Shoot : MonoBehaviour
                     GameMaster.instance.StartCoroutine(GameMaster.instance.Dmg_Radius(other.transform.position, radiusX, radiusY, radiusZ, Dmg, clip));
             }
             else
-                other.gameObject.GetComponent<Brick>().Health -= dmg;
+                other.gameObject.GetComponent<Brick>().Health -= Dmg;
         }
     }
 

@@ -57,6 +57,8 @@ namespace UnityEngine
 			p.children.Add(this);
 		}
 
+		public int childCount => children.Count;
+
 		public Transform GetChild(int index)
 		{
 			if (index < 0 || index >= children.Count) throw new UnityException("Transform child out of bounds");

@@ -77,6 +77,8 @@ public class EffectTests : GameTest
         float health = brick.Health;
         Do("shot go_Pistol_1 Brick_1");
         Assert.Equal(health - 1, brick.Health);
+        Do("call GameMaster ChangeK_dmg true", "shot go_Pistol_1 Brick_1");
+        Assert.Equal(health - 3, brick.Health);
     }
 
     [Fact]
@@ -255,6 +257,16 @@ public class EffectTests : GameTest
         Assert.Empty(GM.list_balls);
         Assert.Equal(0f, Time.timeScale);
 
+        // A failed load shows no video unasked; a video closed early gives the window back
+        LastChance window = Find<LastChance>("LastChance");
+        Do("call LastChance onRewardedVideoFailedToLoad", "wait 3.5");
+        Assert.NotNull(GameObject.Find("LastChance"));
+        AppodealAds.Unity.Api.Appodeal.setRewardedVideoCallbacks(null);
+        Do("call LastChance PlayVideo", "wait 1.5", "call LastChance onRewardedVideoClosed false", "wait 1");
+        Assert.True(window.btn_AdMobVideo.interactable);
+        Assert.Equal(Global.langSystem.s_lookAdvReceiveBonus, window.txt_main.text);
+
+        AppodealAds.Unity.Api.Appodeal.setRewardedVideoCallbacks(window);
         Do("call LastChance PlayVideo", "wait 3.5");
         Assert.Null(GameObject.Find("LastChance"));
         Assert.Equal(1, GM.lives.GetValue());

@@ -271,6 +271,7 @@ public class LevelFlowTests : GameTest
     [Theory]
     [InlineData("", Consts.ActivePage.GamePlaying)]
     [InlineData(Tap, Consts.ActivePage.Pause)]
+    [InlineData(Tap + "|call GameMaster OnApplicationPause false", Consts.ActivePage.Pause)]  // resumed, the app plays on: Escape pauses
     [InlineData(Tap + "|key escape|wait 0.6", Consts.ActivePage.Counting)]
     [InlineData(Tap + "|key escape|wait 0.6|call PauseMenu OpenWindow 1", Consts.ActivePage.Pause)]
     [InlineData(Tap + "|call GameMaster Test2|wait 3", Consts.ActivePage.MainMenu)]

@@ -54,7 +54,10 @@ public class PlayTests : GameTest
         Do("call Welcome Back", "call MainMenu OpenPage NewGame_OptionLevel", "call ChapterSelect Choose 3",
             "call SettingsGameParams ChooseDifficulty " + difficulty, "call SettingsGameParams OpenWindow 2", "wait 0.5",
             "call InventoryScroll/Shop_Item(Clone)#1/btn_buy onClick", "call InventoryScroll/Shop_Item(Clone)#0/btn_buy onClick",
-            "call SettingsGameParams SaveSetEffects", "call SettingsGameParams Play", "wait 2.5");
+            "call ChooseEffect UpdateCntItems");
+        // The count refresh goes to the tile chosen last, with its own effect's count
+        Assert.Equal("3/5", Find<InventoryEffects>("ChooseEffect").list_items[0].cnt.text);
+        Do("call SettingsGameParams SaveSetEffects", "call SettingsGameParams Play", "wait 2.5");
 
         InfoUI ui = GM.infoUI;
         Assert.Equal(Global.langSystem.s_chapter + " 3\n" + Global.langSystem.s_level + " 1", ui.txt_Chapter_Level.text);
@@ -108,7 +111,8 @@ public class PlayTests : GameTest
     [InlineData(2, true, 2.45f)]
     [InlineData(3, false, 17.78f)]  // tilted right
     [InlineData(3, true, 2.45f)]
-    public void PaddleFollowsEachControlAndItsInversion(int control, bool inverted, float x)
+    [InlineData(0, false, 5f, true)] // the first finger up in the field, a second one below it steers
+    public void PaddleFollowsEachControlAndItsInversion(int control, bool inverted, float x, bool twoFingers = false)
     {
         StartLevel(1);
         TapAndLaunch();
@@ -116,7 +120,10 @@ public class PlayTests : GameTest
         GM.invControl = inverted;
 
         string[] input = { "down TouchArea 270 300", "down TouchArea 100 300", "down Joystick 640 250", "tilt 0.5" };
-        Do(input[control], "wait 1");
+        Do(twoFingers ? "down TouchArea 810 1500" : input[control]);
+        if (twoFingers)
+            Host.SetTouches(new Touch { position = new Vector2(810, 1500) }, new Touch { position = new Vector2(270, 300) });
+        Do("wait 1");
 
         Assert.Equal(x, GM.paddleMove.transform.position.x, 2);
     }
@@ -185,6 +192,7 @@ public class PlayTests : GameTest
         Brick stone = Find<Brick>("Brick_2");
         Renderer shape = stone.emptyBrick.GetComponent<Renderer>();
         Material before = shape.material;
+        Assert.Equal(Quaternion.identity, stone.emptyBrick.transform.rotation);
 
         string[] stages = { null, "mat_damage_easy", "mat_damage_hard", "mat_damage_hard", "mat_damage_very_hard" };
         foreach (string stage in stages)
@@ -194,9 +202,14 @@ public class PlayTests : GameTest
         }
         Assert.Contains(stone, GM.list_bricks);
 
+        // A brick set on the stone after its shape falls free when the stone breaks
+        Brick top = Find<Brick>("Brick_9");
+        top.transform.parent = stone.transform;
         Do("hit Ball Brick_2", "wait 0.1");
         Assert.Equal(0f, stone.health);
         Assert.DoesNotContain(stone, GM.list_bricks);
+        Assert.Contains(top, GM.list_bricks);
+        Assert.Null(top.transform.parent);
     }
 
     [Theory]
