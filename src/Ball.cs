@@ -179,6 +179,9 @@ public class Ball : MonoBehaviour
         if (trail_electro) {
             trail_electro.GetComponent<Trail>().SetSize(k);
         }
+        if (trail_ice) {
+            trail_ice.GetComponent<Trail>().SetSize(k);
+        }
 
         transform.parent = tParent;
     }

@@ -49,7 +49,7 @@ public class EffectActive : MonoBehaviour
     {
         timerFull = t;
         timer = Time.time;
-        timerImg.fillAmount = timer / timerFull;
+        timerImg.fillAmount = 1f;
     }
 
     public void ToDestroy()

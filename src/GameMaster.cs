@@ -1079,7 +1079,7 @@ public partial class GameMaster : MonoBehaviour
 
             // Bumping genRandEffect to a value the running generator did not capture is what ends
             // it; StopCoroutine with a new enumerator does not match the running one.
-            genRandEffect = 0;
+            genRandEffect++;
 
             StopCoroutine(GenerateRandomEffect());
 

@@ -60,15 +60,15 @@ public class Paddle : MonoBehaviour
         point_Center_Right = GameObject.Find("point_Center_Right");
         point_Center = GameObject.Find("point_Center");
 
-        go_Pistol_1 = ToInstantiate(GameMaster.instance.particle_Pistol, point_Left.transform.localPosition, new Quaternion(0, 0, 0, 0), transform, point_Left, "go_Pistol_1");
-        go_Pistol_2 = ToInstantiate(GameMaster.instance.particle_Pistol, point_Right.transform.localPosition, new Quaternion(0, 0, 0, 0), transform, point_Right, "go_Pistol_2");
+        go_Pistol_1 = ToInstantiate(GameMaster.instance.particle_Pistol, point_Left.transform.localPosition, Quaternion.Euler(0, 0, 0), transform, point_Left, "go_Pistol_1");
+        go_Pistol_2 = ToInstantiate(GameMaster.instance.particle_Pistol, point_Right.transform.localPosition, Quaternion.Euler(0, 0, 0), transform, point_Right, "go_Pistol_2");
 
-        go_Automatic_1 = ToInstantiate(GameMaster.instance.particle_Automatic, point_Left.transform.localPosition, new Quaternion(0, 0, 0, 0), transform, point_Left, "go_Automatic_1");
-        go_Automatic_2 = ToInstantiate(GameMaster.instance.particle_Automatic, point_Right.transform.localPosition, new Quaternion(0, 0, 0, 0), transform, point_Right, "go_Automatic_2");
-        go_Automatic_3 = ToInstantiate(GameMaster.instance.particle_Automatic, point_Center_Left.transform.localPosition, new Quaternion(0, 0, 0, 0), transform, point_Center_Left, "go_Automatic_3");
-        go_Automatic_4 = ToInstantiate(GameMaster.instance.particle_Automatic, point_Center_Right.transform.localPosition, new Quaternion(0, 0, 0, 0), transform, point_Center_Right, "go_Automatic_4");
+        go_Automatic_1 = ToInstantiate(GameMaster.instance.particle_Automatic, point_Left.transform.localPosition, Quaternion.Euler(0, 0, 0), transform, point_Left, "go_Automatic_1");
+        go_Automatic_2 = ToInstantiate(GameMaster.instance.particle_Automatic, point_Right.transform.localPosition, Quaternion.Euler(0, 0, 0), transform, point_Right, "go_Automatic_2");
+        go_Automatic_3 = ToInstantiate(GameMaster.instance.particle_Automatic, point_Center_Left.transform.localPosition, Quaternion.Euler(0, 0, 0), transform, point_Center_Left, "go_Automatic_3");
+        go_Automatic_4 = ToInstantiate(GameMaster.instance.particle_Automatic, point_Center_Right.transform.localPosition, Quaternion.Euler(0, 0, 0), transform, point_Center_Right, "go_Automatic_4");
 
-        go_Rocket_1 = ToInstantiate(GameMaster.instance.particle_Rocket, point_Center.transform.localPosition, new Quaternion(0, 0, 0, 0), transform, point_Center, "go_Rocket_1");
+        go_Rocket_1 = ToInstantiate(GameMaster.instance.particle_Rocket, point_Center.transform.localPosition, Quaternion.Euler(0, 0, 0), transform, point_Center, "go_Rocket_1");
 
         go_PlasmaGun_1 = ToInstantiate(GameMaster.instance.particle_PlasmaGun, point_Center.transform.localPosition, Quaternion.Euler(0, 0, 0), transform, point_Center, "go_PlasmaGun_1");
         go_PlasmaGun_2 = ToInstantiate(GameMaster.instance.particle_PlasmaGun, point_Center.transform.localPosition, Quaternion.Euler(0, 20, 0), transform, point_Center, "go_PlasmaGun_2");

@@ -66,6 +66,8 @@ public class PauseMenuGame : MonoBehaviour
         }
     }
 
+    IEnumerator updateTimePressActivePage;
+
     /// <summary>
     /// Runs while the menu is enabled, pulling the timestamp back 0.5 s every half second.
     /// </summary>
@@ -88,9 +90,9 @@ public class PauseMenuGame : MonoBehaviour
         
         GameMaster.instance.infoUI.joystick.SetActive(false);
 
-        // The call creates a fresh enumerator, so it does not stop a copy that is already running.
-        StopCoroutine(UpdateTimePressActivePage());
-        StartCoroutine(UpdateTimePressActivePage());
+        // Stops the copy that OpenWindow(0) started above, so one runs.
+        StopCoroutine(updateTimePressActivePage);
+        StartCoroutine(updateTimePressActivePage = UpdateTimePressActivePage());
     }
 
     public void Quit()
@@ -177,8 +179,10 @@ public class PauseMenuGame : MonoBehaviour
         {
             case 0:
                 Global.numActivePage = Consts.ActivePage.Pause;
-                // Starts yet another timing coroutine on top of the one from OnEnable.
-                StartCoroutine(UpdateTimePressActivePage());
+                // Restarts the timing coroutine, so one runs however often the page opens.
+                if (updateTimePressActivePage != null)
+                    StopCoroutine(updateTimePressActivePage);
+                StartCoroutine(updateTimePressActivePage = UpdateTimePressActivePage());
                 if (AudioMaster.instance)
                 {
                     AudioMaster.instance.PlaySoundClick();

@@ -1448,7 +1448,7 @@ public class Stat_Default : MonoBehaviour {
 		case Consts.MeshBricks.cube:
 			{	
 				_empty = GameMaster.instance.emptyCube;
-				deg *= UnityEngine.Random.Range(0,4);
+				deg = UnityEngine.Random.Range(0,4);
 			}break;
 		case Consts.MeshBricks.triangle:
 			{	
