@@ -1448,7 +1448,7 @@ public class Stat_Default : MonoBehaviour {
 		case Consts.MeshBricks.cube:
 			{	
 				_empty = GameMaster.instance.emptyCube;
-				deg *= UnityEngine.Random.Range(0,4);
+				deg = UnityEngine.Random.Range(0,4);
 			}break;
 		case Consts.MeshBricks.triangle:
 			{	
@@ -1478,6 +1478,6 @@ public class Stat_Default : MonoBehaviour {
 
 		// The shape is created at the brick's position as a child of the brick's transform, and
 		// the reference is kept in emptyBrick.
-		b.emptyBrick = (GameObject)Instantiate (_empty,b.transform.position,new Quaternion (0, deg*90, 0, 0) , b.transform);
+		b.emptyBrick = (GameObject)Instantiate (_empty,b.transform.position,Quaternion.Euler (0, deg*90, 0) , b.transform);
 	}
 }
