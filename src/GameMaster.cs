@@ -542,7 +542,7 @@ public partial class GameMaster : MonoBehaviour
         invControl = false;
         checkForBricks = false;
 
-        genRandEffect = 0;
+        genRandEffect++;
 
         StopCoroutine(GenerateRandomEffect());
 
@@ -1113,7 +1113,7 @@ public partial class GameMaster : MonoBehaviour
             startedGame = false;
             levelFinished = true;
 
-            genRandEffect = 0;
+            genRandEffect++;
 
             StopCoroutine(GenerateRandomEffect());
 

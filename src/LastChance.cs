@@ -81,6 +81,7 @@ public class LastChance : MonoBehaviour, IRewardedVideoAdListener {
 			yield return null;
 			yield return StartCoroutine (Global.Wait (1f));
 		}
+		checkLoadAdVideo = null;
 		// The black screen covers the game while the ad plays.
 		GameMaster.instance.infoUI.ShowBlackScreen (true);
 		Appodeal.show (Appodeal.REWARDED_VIDEO);
@@ -95,7 +96,7 @@ public class LastChance : MonoBehaviour, IRewardedVideoAdListener {
 	public void onRewardedVideoFailedToLoad ()
 	{
 		// A failed load restarts the polling loop, only while the button's one waits.
-		if (!btn_AdMobVideo.interactable) {
+		if (!btn_AdMobVideo.interactable && checkLoadAdVideo != null) {
 			StopCoroutine (checkLoadAdVideo);
 			StartCoroutine (checkLoadAdVideo = CheckLoadAdVideo ());
 		}

@@ -92,13 +92,13 @@ public class Shoot : MonoBehaviour
                 if (AudioMaster.instance)
                     clip = AudioMaster.instance.sound_explosion;
 
-                // Effect 27 only swaps the brick's particle and applies the base dmg, not the
-                // scaled Dmg, to the brick hit.
+                // Effect 27 only swaps the brick's particle and applies the scaled Dmg to the
+                // brick hit, with no area blast.
                 if (typeEffectActive == 27)
                 {
                     other.gameObject.GetComponent<Brick>().brickParticle = GameMaster.instance.s_explosion_plasma_brick;
 
-                    other.gameObject.GetComponent<Brick>().Health -= dmg;
+                    other.gameObject.GetComponent<Brick>().Health -= Dmg;
                 }
                 else
                     GameMaster.instance.StartCoroutine(GameMaster.instance.Dmg_Radius(other.transform.position, radiusX, radiusY, radiusZ, Dmg, clip));

@@ -79,6 +79,9 @@ public class EffectTests : GameTest
         Assert.Equal(health - 1, brick.Health);
         Do("call GameMaster ChangeK_dmg true", "shot go_Pistol_1 Brick_1");
         Assert.Equal(health - 3, brick.Health);
+        Catch(Consts.t_e_plasmagun);
+        Do("wait 1", "shot go_PlasmaGun_1 Brick_1");
+        Assert.Equal(health - 5, brick.Health);
     }
 
     [Fact]
