@@ -162,9 +162,9 @@ namespace Firebase.Extensions
 {
 	public static class TaskExtension
 	{
-		public static Task ContinueWithOnMainThread<T>(this Task<T> task, Action<Task<T>> continuation)
+		public static Task ContinueWithOnMainThread(this Firebase.Database.DataSnapshotTask task, Action<Task<Firebase.Database.DataSnapshot>> continuation)
 		{
-			return task.ContinueWith(continuation, TaskContinuationOptions.ExecuteSynchronously);
+			return task.ContinueWith(continuation);
 		}
 	}
 }
