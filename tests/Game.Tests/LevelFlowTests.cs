@@ -55,8 +55,6 @@ public class LevelFlowTests : GameTest
         Do("call GameMaster NextLevel", "wait 2.5");
     }
 
-    // JOBS // JOBS // JOBS // JOBS // JOBS // JOBS // JOBS // JOBS // JOBS // JOBS // JOBS //
-
     [Fact]
     public void LevelWonShowsTheWinPanelAndNextLevelStartsTheFollowingOne()
     {
@@ -167,8 +165,6 @@ public class LevelFlowTests : GameTest
         Assert.Equal(listed, GM.btn_test3.activeSelf);
         Assert.Equal(listed, GM.btn_Lives.GetComponent<UnityEngine.UI.Button>().enabled);
     }
-
-    // RULES // RULES // RULES // RULES // RULES // RULES // RULES // RULES // RULES // RULES //
 
     // Each whole second under the difficulty's threshold (100, 180, 320 s) is worth 100 points
     [Theory]

@@ -39,8 +39,6 @@ public class PlayTests : GameTest
             Do(line);
     }
 
-    // JOBS // JOBS // JOBS // JOBS // JOBS // JOBS // JOBS // JOBS // JOBS // JOBS // JOBS //
-
     [Theory]
     [InlineData(1, 10)]
     [InlineData(2, 5)]
@@ -182,8 +180,6 @@ public class PlayTests : GameTest
         Assert.Equal(2, GM.list_effects.Count);
         Assert.Equal(11, GM.lives.GetValue());
     }
-
-    // RULES // RULES // RULES // RULES // RULES // RULES // RULES // RULES // RULES // RULES //
 
     [Fact]
     public void BrickShowsDamageStagesAndBreaksAtZero()
