@@ -32,24 +32,24 @@ public static class Commands
 
     public static string Execute(string line)
     {
-        var o = new StringWriter();
-        string[] a = line.Trim().Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
-        if (a.Length == 0 || a[0].StartsWith("#"))
+        var output = new StringWriter();
+        string[] words = line.Trim().Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+        if (words.Length == 0 || words[0].StartsWith("#"))
             return "";
         try
         {
-            switch (a[0])
+            switch (words[0])
             {
                 case "wait":
-                    Host.Run(Num(a[1]));
+                    Host.Run(Num(words[1]));
                     break;
                 case "call":
-                    Call(Find(a[1]), a[2], a.Length > 3 ? string.Join(" ", a.Skip(3)) : null);
+                    Call(Find(words[1]), words[2], words.Length > 3 ? string.Join(" ", words.Skip(3)) : null);
                     break;
                 case "key":
                     KeyCode key;
-                    if (!Enum.TryParse(a[1], true, out key))
-                        throw new CommandError("unknown key: " + a[1]);
+                    if (!Enum.TryParse(words[1], true, out key))
+                        throw new CommandError("unknown key: " + words[1]);
                     Host.SetKey(key, true);
                     Host.Step();
                     Host.SetKey(key, false);
@@ -57,45 +57,45 @@ public static class Commands
                 case "down":
                 case "drag":
                 case "up":
-                    Pointer(a[0], Find(a[1]), Num(a[2]), Num(a[3]));
+                    Pointer(words[0], Find(words[1]), Num(words[2]), Num(words[3]));
                     break;
                 case "tilt":
-                    Host.SetAcceleration(new Vector3(Num(a[1]), 0, 0));
+                    Host.SetAcceleration(new Vector3(Num(words[1]), 0, 0));
                     break;
                 case "hit":
                 case "leave":
-                    Contact(Find(a[1]), Find(a[2]), a[0] == "hit");
+                    Contact(Find(words[1]), Find(words[2]), words[0] == "hit");
                     break;
                 case "shot":
-                    GameObject from = Find(a[1]), to = Find(a[2]);
+                    GameObject from = Find(words[1]), to = Find(words[2]);
                     to.SendMessage("OnParticleCollision", from, SendMessageOptions.DontRequireReceiver);
                     from.SendMessage("OnParticleCollision", to, SendMessageOptions.DontRequireReceiver);
                     break;
                 case "show":
                     // One line per parent object: its texts as name "text"
                     foreach (var g in Object.FindObjectsOfType<Text>().Where(t => !string.IsNullOrEmpty(t.text)).GroupBy(t => t.transform.parent))
-                        o.WriteLine((g.Key ? g.Key.name : "") + ": " + string.Join(", ", g.Select(t => t.name + " \"" + t.text.Replace("\n", " | ") + "\"")));
+                        output.WriteLine((g.Key ? g.Key.name : "") + ": " + string.Join(", ", g.Select(t => t.name + " \"" + t.text.Replace("\n", " | ") + "\"")));
                     break;
                 default:
-                    o.WriteLine("unknown command: " + a[0]);
+                    output.WriteLine("unknown command: " + words[0]);
                     break;
             }
         }
         catch (CommandError e)
         {
-            o.WriteLine(e.Message);
+            output.WriteLine(e.Message);
         }
         catch (IndexOutOfRangeException)
         {
-            o.WriteLine("bad command: " + line.Trim());
+            output.WriteLine("bad command: " + line.Trim());
         }
         catch (Exception e)
         {
             // Thrown by a handler the host called directly: logged and the run goes on, as in Unity
             Host.Errors.Add(e);
-            o.WriteLine(e.GetType().Name + ": " + e.Message);
+            output.WriteLine(e.GetType().Name + ": " + e.Message);
         }
-        return o.ToString();
+        return output.ToString();
     }
 
     class CommandError : Exception
