@@ -268,8 +268,7 @@ public static class Scenes
         menu.gift = Hidden(gift.gameObject);
         menu.credits = Hidden(Fill(Add<Credits>("Credits", Window("Window_Credits", canvas))).gameObject);
         menu.newGame = NewGame(Window("Window_NewGame", canvas));
-        GraphicSettings gs = Fill(Add<GraphicSettings>("GraphicSettings", Window("Window_Graphics", canvas)));
-        menu.graphicSettings = Hidden(gs.gameObject);
+        menu.graphicSettings = Hidden(Fill(Add<GraphicSettings>("GraphicSettings", Window("Window_Graphics", canvas))).gameObject);
     }
 
     static GameObject Window(string name, GameObject canvas)
