@@ -163,7 +163,7 @@ public static class Prefabs
         string[] p = name.Split('_');
         if (p.Length != 4 || p[0] != "Chapter" || p[2] != "level" || !int.TryParse(p[1], out c) || !int.TryParse(p[3], out l))
             return null;
-        if (!(c == 0 && l == 1) && !(c >= 1 && c <= 9 && l >= 1 && l <= 5))
+        if (!(c == 0 && l == 1) && !(c >= 1 && c <= Consts.cntChapters && l >= 1 && l <= 5))
             return null;
 
         GameObject level = new GameObject(name);
