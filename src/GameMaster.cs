@@ -48,7 +48,7 @@ public partial class GameMaster : MonoBehaviour
         set
         {
             // Effect index used by the effect buttons stays within 1-31.
-            numEffect = Mathf.Clamp(value, 1, 31);
+            numEffect = Mathf.Clamp(value, 1, Consts.t_e_cnt_all);
         }
     }
 
@@ -292,7 +292,7 @@ public partial class GameMaster : MonoBehaviour
 
     private void GetKeyCode() {
         // The 0.2 s gap stops a held Escape key from toggling the page every frame.
-        if (Input.GetKey(KeyCode.Escape) && Time.time - Global.TimePressActivePage > 0.2f) {
+        if (Input.GetKey(KeyCode.Escape) && Time.time - Global.TimePressActivePage > Consts.timePressBtnBack) {
             switch (Global.numActivePage) {
                 case Consts.ActivePage.GamePlaying:
                     Global.TimePressActivePage = Time.time;
@@ -516,7 +516,7 @@ public partial class GameMaster : MonoBehaviour
         Global.MyLog("5");
         // Chapters 1-9 load normally; chapter 0 is the tutorial and only has level 1. Anything
         // else quits.
-        if (Global.currentNumLevel > 0 && Global.currentNumChapter > 0 && Global.currentNumChapter <= 9) {
+        if (Global.currentNumLevel > 0 && Global.currentNumChapter > 0 && Global.currentNumChapter <= Consts.cntChapters) {
             Global.MyLog("51");
             LoadLevel(Global.currentNumLevel);
             infoUI.ShowStartLevel(Global.currentNumChapter, Global.currentNumLevel);
@@ -918,7 +918,7 @@ public partial class GameMaster : MonoBehaviour
                 new_genRandEffect = true;
 
                 int 
-                    type = EffectMaster.instance.Get_Random_Type_Effect(31);
+                    type = EffectMaster.instance.Get_Random_Type_Effect(Consts.t_e_cnt_all);
 
                 // A type found in Global.num_effects_monet is rerolled once from the range limited
                 // by 21.
@@ -1230,7 +1230,7 @@ public partial class GameMaster : MonoBehaviour
 
                 // Past chapter 9, currentNumChapter becomes -1, which Setup does not accept as a
                 // level to load.
-                if (Global.currentNumChapter > 9) {
+                if (Global.currentNumChapter > Consts.cntChapters) {
                     Global.currentNumChapter = -1;
                 }
 
@@ -1525,19 +1525,19 @@ public partial class GameMaster : MonoBehaviour
         float s_ball = 1.0f;
         switch (s) {
             case 1:
-                s_ball = 6.0f;
+                s_ball = Consts.speedBall_1;
                 break;
             case 2:
-                s_ball = 8.0f;
+                s_ball = Consts.speedBall_2;
                 break;
             case 3:
-                s_ball = 10.0f;
+                s_ball = Consts.speedBall_3;
                 break;
             case 4:
-                s_ball = 13.0f;
+                s_ball = Consts.speedBall_4;
                 break;
             case 5:
-                s_ball = 17.0f;
+                s_ball = Consts.speedBall_5;
                 break;
             default:
                 break;
@@ -1744,7 +1744,7 @@ public partial class GameMaster : MonoBehaviour
         // A running effect of type 23 keeps the paddle on its slow speed after the control type
         // changes.
         var targets = from s in instance.list_effects_active
-                        where s.type == 23
+                        where s.type == Consts.t_e_speedPaddle_low
                         select s;
 
         if(targets.Count() > 0) {
