@@ -690,7 +690,7 @@ public partial class GameMaster : MonoBehaviour
         GameObject _loadedLevel = Resources.Load(str_Resources_Levels_Chapter) as GameObject;
 
         if (_loadedLevel != null) {
-            GameObject lvl = Instantiate(_loadedLevel as GameObject);
+            GameObject lvl = Instantiate(_loadedLevel);
              // The level is parented to GameMaster so DestroyGarbage clears it on the next setup.
              lvl.transform.parent = transform;
         }
@@ -727,7 +727,7 @@ public partial class GameMaster : MonoBehaviour
         if (lives.GetValue() > 0) {
             paddle.gameObject.SetActive(true);
             paddle.Size = 3;
-            Ball ball = CreateBall(paddle.transform, paddle.ballPos);
+            CreateBall(paddle.transform, paddle.ballPos);
         }
 
         SetCorrectSpeedBall(3);
@@ -934,8 +934,7 @@ public partial class GameMaster : MonoBehaviour
 
                     // x covers about 1.1 to 19.1: an integer from 1 to 18 plus a fraction in [0,1)
                     // plus 0.1. z 17.1 places the drop at the far end of the field.
-                    float n = Random.Range(1, 19) + (float)r.NextDouble() + 0.1f;
-                    GO_new_effect.transform.position = new Vector3(n, 0.2f, 17.1f);
+                    GO_new_effect.transform.position = new Vector3(Random.Range(1, 19) + (float)r.NextDouble() + 0.1f, 0.2f, 17.1f);
 
             }
 
@@ -1095,7 +1094,7 @@ public partial class GameMaster : MonoBehaviour
 
         // An empty brick list means the level is won; the win branch runs only when lives are
         // still above zero.
-        if(list_bricks.Count<Brick>() < 1) {
+        if(list_bricks.Count < 1) {
             // Several bricks can break in the same frame and each starts this coroutine; the flag
             // lets only the first one run the win sequence.
             if (checkForBricks) {
