@@ -320,7 +320,7 @@ public partial class GameMaster : MonoBehaviour
             Time.timeScale = 0f;
             paused = true;
             if (AudioMaster.instance) { AudioMaster.instance.PauseMusic(); }
-            Global.numActivePage = Consts.ActivePage.Pause; ;
+            Global.numActivePage = Consts.ActivePage.Pause;
             infoUI.SetVisiblePause_BG(paused);
         }
     }
@@ -1316,8 +1316,7 @@ public partial class GameMaster : MonoBehaviour
         StartCoroutine(CheckGameOver());
         StartCoroutine(SetupPaddle(1));
 
-        VibratorWrapper.Vibrate(500
-            );
+        VibratorWrapper.Vibrate(500);
     }
 
     public int GetLivesByDifficult()
