@@ -903,13 +903,13 @@ public partial class GameMaster : MonoBehaviour
         genRandEffect++;
         yield return null;
         new_genRandEffect = false;
-        int NumRandEffect = genRandEffect;
-        while(NumRandEffect == genRandEffect) {
+        int generation = genRandEffect;
+        while(generation == genRandEffect) {
             yield return StartCoroutine(Global.Wait(8));
 
             // Checked again after the 8-second wait because the level may have ended or been
             // restarted while waiting.
-            if (NumRandEffect != genRandEffect) {
+            if (generation != genRandEffect) {
                 yield break;
             }
 
@@ -1165,9 +1165,9 @@ public partial class GameMaster : MonoBehaviour
                     // stored entries, one zero entry is added.
                     if (Global.chapterScores.Count < Global.currentNumChapter) {
 
-                        int e = Mathf.Abs(Global.chapterScores.Count - Global.currentNumChapter);
+                        int missing = Mathf.Abs(Global.chapterScores.Count - Global.currentNumChapter);
 
-                        for (int i = 0; i < e; i++) {
+                        for (int i = 0; i < missing; i++) {
                             Global.chapterScores.Add(new SecureInt(0));
                         }
                     }
@@ -1181,9 +1181,9 @@ public partial class GameMaster : MonoBehaviour
 
                     if (Global.chapterTime.Count < Global.currentNumChapter) {
 
-                        int e = Mathf.Abs(Global.chapterTime.Count - Global.currentNumChapter);
+                        int missing = Mathf.Abs(Global.chapterTime.Count - Global.currentNumChapter);
 
-                        for (int i = 0; i < e; i++) {
+                        for (int i = 0; i < missing; i++) {
                             // New chapter time slots start at -1 so the comparison below treats
                             // them as empty rather than as a zero-second record.
                             Global.chapterTime.Add(new SecureFloat(-1f));
@@ -1352,27 +1352,27 @@ public partial class GameMaster : MonoBehaviour
     // PADDLE STATUS // PADDLE STATUS // PADDLE STATUS // PADDLE STATUS // PADDLE STATUS // 
     // PADDLE STATUS // PADDLE STATUS // PADDLE STATUS // PADDLE STATUS // PADDLE STATUS // 
 
-    public void ChangeSpeedPaddle (bool t) {
+    public void ChangeSpeedPaddle (bool normalSpeed) {
 
         switch (Global.typeControl) {
             case 0:
                 // The second speed in each pair is used while an effect of type 23 is active (see
                 // ChangeTypeControl); type 3 uses faster values.
-                SpeedPaddle = t ? 0.5f : 0.06f;
+                SpeedPaddle = normalSpeed ? 0.5f : 0.06f;
                 break;
                 case 1:
-                SpeedPaddle = t ? 0.5f : 0.2f;
+                SpeedPaddle = normalSpeed ? 0.5f : 0.2f;
                 break;
             case 2:                                              
-                SpeedPaddle = t ? 0.5f : 0.2f;
+                SpeedPaddle = normalSpeed ? 0.5f : 0.2f;
 
                 break;
             case 3:
-                SpeedPaddle = t ? 1.5f : 0.5f;
+                SpeedPaddle = normalSpeed ? 1.5f : 0.5f;
 
                 break;
             default:
-                SpeedPaddle = t ? 0.5f : 0.06f;
+                SpeedPaddle = normalSpeed ? 0.5f : 0.06f;
                 break;
         }
     }
@@ -1514,8 +1514,8 @@ public partial class GameMaster : MonoBehaviour
         ball.SetCorrectSize();
     }
 
-    public void ChangeSpeedBall(bool t) {
-        Speed += t ? 1 : -1;
+    public void ChangeSpeedBall(bool increase) {
+        Speed += increase ? 1 : -1;
     }
 
     public void SetCorrectSpeedBall(int s) {
@@ -1548,8 +1548,8 @@ public partial class GameMaster : MonoBehaviour
     // GAME FUNCTIONS // GAME FUNCTIONS // GAME FUNCTIONS // GAME FUNCTIONS // GAME FUNCTIONS // 
     // GAME FUNCTIONS // GAME FUNCTIONS // GAME FUNCTIONS // GAME FUNCTIONS // GAME FUNCTIONS // 
 
-    public void ChangeK_dmg (bool t) {
-        K_dmg *= t ? 2f : 0.5f;
+    public void ChangeK_dmg (bool increase) {
+        K_dmg *= increase ? 2f : 0.5f;
     }
 
     public void RunBalls() {
@@ -1680,10 +1680,10 @@ public partial class GameMaster : MonoBehaviour
         }
     }
 
-    public void LastChance(bool b) {
+    public void LastChance(bool show) {
         if (AudioMaster.instance) { AudioMaster.instance.PlaySoundClick(); }
 
-        if (b) {
+        if (show) {
             // The last-chance screen freezes the game; dismissing it resumes at normal speed.
             Time.timeScale = 0f;
             paused = true;
@@ -1695,7 +1695,7 @@ public partial class GameMaster : MonoBehaviour
             if (AudioMaster.instance) { AudioMaster.instance.PlayMusic(); }
         }
 
-        infoUI.ShowLastChance_BG(b);
+        infoUI.ShowLastChance_BG(show);
 
     }
 
