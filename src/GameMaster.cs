@@ -48,7 +48,7 @@ public partial class GameMaster : MonoBehaviour
         set
         {
             // Effect index used by the effect buttons stays within 1-31.
-            numEffect = Mathf.Clamp(value, 1, 31);
+            numEffect = Mathf.Clamp(value, 1, Consts.t_e_cnt_all);
         }
     }
 
@@ -292,7 +292,7 @@ public partial class GameMaster : MonoBehaviour
 
     private void GetKeyCode() {
         // The 0.2 s gap stops a held Escape key from toggling the page every frame.
-        if (Input.GetKey(KeyCode.Escape) && Time.time - Global.TimePressActivePage > 0.2f) {
+        if (Input.GetKey(KeyCode.Escape) && Time.time - Global.TimePressActivePage > Consts.timePressBtnBack) {
             switch (Global.numActivePage) {
                 case Consts.ActivePage.GamePlaying:
                     Global.TimePressActivePage = Time.time;
@@ -320,7 +320,7 @@ public partial class GameMaster : MonoBehaviour
             Time.timeScale = 0f;
             paused = true;
             if (AudioMaster.instance) { AudioMaster.instance.PauseMusic(); }
-            Global.numActivePage = Consts.ActivePage.Pause; ;
+            Global.numActivePage = Consts.ActivePage.Pause;
             infoUI.SetVisiblePause_BG(paused);
         }
     }
@@ -516,7 +516,7 @@ public partial class GameMaster : MonoBehaviour
         Global.MyLog("5");
         // Chapters 1-9 load normally; chapter 0 is the tutorial and only has level 1. Anything
         // else quits.
-        if (Global.currentNumLevel > 0 && Global.currentNumChapter > 0 && Global.currentNumChapter <= 9) {
+        if (Global.currentNumLevel > 0 && Global.currentNumChapter > 0 && Global.currentNumChapter <= Consts.cntChapters) {
             Global.MyLog("51");
             LoadLevel(Global.currentNumLevel);
             infoUI.ShowStartLevel(Global.currentNumChapter, Global.currentNumLevel);
@@ -690,7 +690,7 @@ public partial class GameMaster : MonoBehaviour
         GameObject _loadedLevel = Resources.Load(str_Resources_Levels_Chapter) as GameObject;
 
         if (_loadedLevel != null) {
-            GameObject lvl = Instantiate(_loadedLevel as GameObject);
+            GameObject lvl = Instantiate(_loadedLevel);
              // The level is parented to GameMaster so DestroyGarbage clears it on the next setup.
              lvl.transform.parent = transform;
         }
@@ -727,7 +727,7 @@ public partial class GameMaster : MonoBehaviour
         if (lives.GetValue() > 0) {
             paddle.gameObject.SetActive(true);
             paddle.Size = 3;
-            Ball ball = CreateBall(paddle.transform, paddle.ballPos);
+            CreateBall(paddle.transform, paddle.ballPos);
         }
 
         SetCorrectSpeedBall(3);
@@ -903,13 +903,13 @@ public partial class GameMaster : MonoBehaviour
         genRandEffect++;
         yield return null;
         new_genRandEffect = false;
-        int NumRandEffect = genRandEffect;
-        while(NumRandEffect == genRandEffect) {
+        int generation = genRandEffect;
+        while(generation == genRandEffect) {
             yield return StartCoroutine(Global.Wait(8));
 
             // Checked again after the 8-second wait because the level may have ended or been
             // restarted while waiting.
-            if (NumRandEffect != genRandEffect) {
+            if (generation != genRandEffect) {
                 yield break;
             }
 
@@ -918,7 +918,7 @@ public partial class GameMaster : MonoBehaviour
                 new_genRandEffect = true;
 
                 int 
-                    type = EffectMaster.instance.Get_Random_Type_Effect(31);
+                    type = EffectMaster.instance.Get_Random_Type_Effect(Consts.t_e_cnt_all);
 
                 // A type found in Global.num_effects_monet is rerolled once from the range limited
                 // by 21.
@@ -934,8 +934,7 @@ public partial class GameMaster : MonoBehaviour
 
                     // x covers about 1.1 to 19.1: an integer from 1 to 18 plus a fraction in [0,1)
                     // plus 0.1. z 17.1 places the drop at the far end of the field.
-                    float n = Random.Range(1, 19) + (float)r.NextDouble() + 0.1f;
-                    GO_new_effect.transform.position = new Vector3(n, 0.2f, 17.1f);
+                    GO_new_effect.transform.position = new Vector3(Random.Range(1, 19) + (float)r.NextDouble() + 0.1f, 0.2f, 17.1f);
 
             }
 
@@ -1095,7 +1094,7 @@ public partial class GameMaster : MonoBehaviour
 
         // An empty brick list means the level is won; the win branch runs only when lives are
         // still above zero.
-        if(list_bricks.Count<Brick>() < 1) {
+        if(list_bricks.Count < 1) {
             // Several bricks can break in the same frame and each starts this coroutine; the flag
             // lets only the first one run the win sequence.
             if (checkForBricks) {
@@ -1166,9 +1165,9 @@ public partial class GameMaster : MonoBehaviour
                     // stored entries, one zero entry is added.
                     if (Global.chapterScores.Count < Global.currentNumChapter) {
 
-                        int e = Mathf.Abs(Global.chapterScores.Count - Global.currentNumChapter);
+                        int missing = Mathf.Abs(Global.chapterScores.Count - Global.currentNumChapter);
 
-                        for (int i = 0; i < e; i++) {
+                        for (int i = 0; i < missing; i++) {
                             Global.chapterScores.Add(new SecureInt(0));
                         }
                     }
@@ -1182,9 +1181,9 @@ public partial class GameMaster : MonoBehaviour
 
                     if (Global.chapterTime.Count < Global.currentNumChapter) {
 
-                        int e = Mathf.Abs(Global.chapterTime.Count - Global.currentNumChapter);
+                        int missing = Mathf.Abs(Global.chapterTime.Count - Global.currentNumChapter);
 
-                        for (int i = 0; i < e; i++) {
+                        for (int i = 0; i < missing; i++) {
                             // New chapter time slots start at -1 so the comparison below treats
                             // them as empty rather than as a zero-second record.
                             Global.chapterTime.Add(new SecureFloat(-1f));
@@ -1230,7 +1229,7 @@ public partial class GameMaster : MonoBehaviour
 
                 // Past chapter 9, currentNumChapter becomes -1, which Setup does not accept as a
                 // level to load.
-                if (Global.currentNumChapter > 9) {
+                if (Global.currentNumChapter > Consts.cntChapters) {
                     Global.currentNumChapter = -1;
                 }
 
@@ -1317,8 +1316,7 @@ public partial class GameMaster : MonoBehaviour
         StartCoroutine(CheckGameOver());
         StartCoroutine(SetupPaddle(1));
 
-        VibratorWrapper.Vibrate(500
-            );
+        VibratorWrapper.Vibrate(500);
     }
 
     public int GetLivesByDifficult()
@@ -1354,27 +1352,27 @@ public partial class GameMaster : MonoBehaviour
     // PADDLE STATUS // PADDLE STATUS // PADDLE STATUS // PADDLE STATUS // PADDLE STATUS // 
     // PADDLE STATUS // PADDLE STATUS // PADDLE STATUS // PADDLE STATUS // PADDLE STATUS // 
 
-    public void ChangeSpeedPaddle (bool t) {
+    public void ChangeSpeedPaddle (bool normalSpeed) {
 
         switch (Global.typeControl) {
             case 0:
                 // The second speed in each pair is used while an effect of type 23 is active (see
                 // ChangeTypeControl); type 3 uses faster values.
-                SpeedPaddle = t ? 0.5f : 0.06f;
+                SpeedPaddle = normalSpeed ? 0.5f : 0.06f;
                 break;
                 case 1:
-                SpeedPaddle = t ? 0.5f : 0.2f;
+                SpeedPaddle = normalSpeed ? 0.5f : 0.2f;
                 break;
             case 2:                                              
-                SpeedPaddle = t ? 0.5f : 0.2f;
+                SpeedPaddle = normalSpeed ? 0.5f : 0.2f;
 
                 break;
             case 3:
-                SpeedPaddle = t ? 1.5f : 0.5f;
+                SpeedPaddle = normalSpeed ? 1.5f : 0.5f;
 
                 break;
             default:
-                SpeedPaddle = t ? 0.5f : 0.06f;
+                SpeedPaddle = normalSpeed ? 0.5f : 0.06f;
                 break;
         }
     }
@@ -1516,8 +1514,8 @@ public partial class GameMaster : MonoBehaviour
         ball.SetCorrectSize();
     }
 
-    public void ChangeSpeedBall(bool t) {
-        Speed += t ? 1 : -1;
+    public void ChangeSpeedBall(bool increase) {
+        Speed += increase ? 1 : -1;
     }
 
     public void SetCorrectSpeedBall(int s) {
@@ -1525,19 +1523,19 @@ public partial class GameMaster : MonoBehaviour
         float s_ball = 1.0f;
         switch (s) {
             case 1:
-                s_ball = 6.0f;
+                s_ball = Consts.speedBall_1;
                 break;
             case 2:
-                s_ball = 8.0f;
+                s_ball = Consts.speedBall_2;
                 break;
             case 3:
-                s_ball = 10.0f;
+                s_ball = Consts.speedBall_3;
                 break;
             case 4:
-                s_ball = 13.0f;
+                s_ball = Consts.speedBall_4;
                 break;
             case 5:
-                s_ball = 17.0f;
+                s_ball = Consts.speedBall_5;
                 break;
             default:
                 break;
@@ -1550,8 +1548,8 @@ public partial class GameMaster : MonoBehaviour
     // GAME FUNCTIONS // GAME FUNCTIONS // GAME FUNCTIONS // GAME FUNCTIONS // GAME FUNCTIONS // 
     // GAME FUNCTIONS // GAME FUNCTIONS // GAME FUNCTIONS // GAME FUNCTIONS // GAME FUNCTIONS // 
 
-    public void ChangeK_dmg (bool t) {
-        K_dmg *= t ? 2f : 0.5f;
+    public void ChangeK_dmg (bool increase) {
+        K_dmg *= increase ? 2f : 0.5f;
     }
 
     public void RunBalls() {
@@ -1682,10 +1680,10 @@ public partial class GameMaster : MonoBehaviour
         }
     }
 
-    public void LastChance(bool b) {
+    public void LastChance(bool show) {
         if (AudioMaster.instance) { AudioMaster.instance.PlaySoundClick(); }
 
-        if (b) {
+        if (show) {
             // The last-chance screen freezes the game; dismissing it resumes at normal speed.
             Time.timeScale = 0f;
             paused = true;
@@ -1697,7 +1695,7 @@ public partial class GameMaster : MonoBehaviour
             if (AudioMaster.instance) { AudioMaster.instance.PlayMusic(); }
         }
 
-        infoUI.ShowLastChance_BG(b);
+        infoUI.ShowLastChance_BG(show);
 
     }
 
@@ -1744,7 +1742,7 @@ public partial class GameMaster : MonoBehaviour
         // A running effect of type 23 keeps the paddle on its slow speed after the control type
         // changes.
         var targets = from s in instance.list_effects_active
-                        where s.type == 23
+                        where s.type == Consts.t_e_speedPaddle_low
                         select s;
 
         if(targets.Count() > 0) {
