@@ -27,7 +27,7 @@ public class LastChance : MonoBehaviour, IRewardedVideoAdListener {
 	private void GetKeyCode(){
 		// Escape acts only on the last-chance page and at most once every 0.2 s. The timestamp is
 		// shared with other pages, so one press is not handled twice.
-		if (Input.GetKey (KeyCode.Escape) && Time.time - Global.TimePressActivePage > 0.2f) {
+		if (Input.GetKey (KeyCode.Escape) && Time.time - Global.TimePressActivePage > Consts.timePressBtnBack) {
 			switch (Global.numActivePage) {
 			case Consts.ActivePage.LastChance:
 				Global.TimePressActivePage = Time.time;

@@ -39,7 +39,7 @@ public class PauseMenuGame : MonoBehaviour
     /// </summary>
     void GetKeyCode()
     {
-        if(Input.GetKey(KeyCode.Escape) && Time.time - Global.TimePressActivePage > 0.2f)
+        if(Input.GetKey(KeyCode.Escape) && Time.time - Global.TimePressActivePage > Consts.timePressBtnBack)
         {
             switch (Global.numActivePage)
             {

@@ -49,7 +49,7 @@ public class SettingsGameParams : MonoBehaviour
         // Escape is polled with GetKey, so it fires every held frame; the 0.2 second gap on the
         // shared Global timestamp keeps one press from stepping back through several pages.
         if (Input.GetKey(KeyCode.Escape))
-            if (Time.time - Global.TimePressActivePage > 0.2f)
+            if (Time.time - Global.TimePressActivePage > Consts.timePressBtnBack)
             {
                 switch (Global.numActivePage)
                 {
