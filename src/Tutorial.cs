@@ -92,7 +92,7 @@ public class Tutorial : MonoBehaviour
                                   Global.langSystem.s_txtTutorialGame_6;
                 txt_main_3.text = Global.langSystem.s_txtTutorialGame_7;
 
-                spr_1.sprite = EffectMaster.instance.Get_Effect_Sprite(11);
+                spr_1.sprite = EffectMaster.instance.Get_Effect_Sprite(Consts.t_e_sizeBall_up);
                 spr_1.gameObject.SetActive(true);
 
                 img_help.SetActive(true);
@@ -107,7 +107,7 @@ public class Tutorial : MonoBehaviour
                                   Global.langSystem.s_txtTutorialGame_9;
                 txt_main_3.text = Global.langSystem.s_txtTutorialGame_7;
 
-                spr_1.sprite = EffectMaster.instance.Get_Effect_Sprite(6);
+                spr_1.sprite = EffectMaster.instance.Get_Effect_Sprite(Consts.t_e_speed_up);
                 spr_1.gameObject.SetActive(true);
 
                 img_help.SetActive(true);
@@ -120,9 +120,9 @@ public class Tutorial : MonoBehaviour
                 txt_main.text = Global.langSystem.s_txtTutorialGame_10;
                 txt_main_4.text = Global.langSystem.s_txtTutorialGame_11;
 
-                spr_1.sprite = EffectMaster.instance.Get_Effect_Sprite(28);
-                spr_2.sprite = EffectMaster.instance.Get_Effect_Sprite(29);
-                spr_3.sprite = EffectMaster.instance.Get_Effect_Sprite(30);
+                spr_1.sprite = EffectMaster.instance.Get_Effect_Sprite(Consts.t_e_monet_bronze);
+                spr_2.sprite = EffectMaster.instance.Get_Effect_Sprite(Consts.t_e_monet_silver);
+                spr_3.sprite = EffectMaster.instance.Get_Effect_Sprite(Consts.t_e_monet_gold);
 
                 spr_1.gameObject.SetActive(true);
                 spr_2.gameObject.SetActive(true);
@@ -168,7 +168,7 @@ public class Tutorial : MonoBehaviour
                 txt_main_2.text = Global.langSystem.s_txtTutorialGame_16;
                 txt_main_3.text = Global.langSystem.s_txtTutorialGame_7;
 
-                spr_1.sprite = EffectMaster.instance.Get_Effect_Sprite(8);
+                spr_1.sprite = EffectMaster.instance.Get_Effect_Sprite(Consts.t_e_pistol);
                 spr_1.gameObject.SetActive(true);
 
                 img_help.SetActive(true);
@@ -179,7 +179,7 @@ public class Tutorial : MonoBehaviour
                 // Replaces the current inventory with a new one holding 5 of effect 8, the effect
                 // whose sprite this page shows.
                 GameMaster.instance.temp_currentInvEffects = new Dictionary<int, SecureInt>();
-                GameMaster.instance.temp_currentInvEffects.Add(8, new SecureInt(5));
+                GameMaster.instance.temp_currentInvEffects.Add(Consts.t_e_pistol, new SecureInt(5));
 
                 // Runs after the dictionary is replaced so that the sprites follow the new
                 // inventory.
