@@ -150,8 +150,7 @@ public class Tutorial : MonoBehaviour
     /// </summary>
     public void Continue()
     {
-        int numPage = GameMaster.instance.pageTutorial;
-        switch (numPage)
+        switch (GameMaster.instance.pageTutorial)
         {
             default:
             {
