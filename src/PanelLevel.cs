@@ -33,8 +33,7 @@ public class PanelLevel : MonoBehaviour
 
         if (img_Levels.Count > 1)
         {
-            WaitForSecondsRealtime wfsr = new WaitForSecondsRealtime(1f);
-            yield return wfsr;
+            yield return new WaitForSecondsRealtime(1f);
 
             while (this == snapScrolling.activePanel)
             {
@@ -46,8 +45,7 @@ public class PanelLevel : MonoBehaviour
                     break;
                 }
 
-                wfsr = new WaitForSecondsRealtime(1f);
-                yield return wfsr;
+                yield return new WaitForSecondsRealtime(1f);
 
                 yield return null;
             }
