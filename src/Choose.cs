@@ -14,11 +14,11 @@ public class Choose : MonoBehaviour
 		txt_name.text = Global.langSystem.s_choose;
 		txt_toStartNextChapter.text = Global.langSystem.s_toStartToNextChapter;
 		txt_toBuyBonuses.text = Global.langSystem.s_toBuyBonuses;
-		int ccc = GameMaster.instance.GetLivesByDifficult() + Global.temp_cntLives;
-		if (ccc > 99) {
-			ccc = 99;
+		int lives = GameMaster.instance.GetLivesByDifficult() + Global.temp_cntLives;
+		if (lives > 99) {
+			lives = 99;
 		}
-		txt_lives_1.text = "" + ccc; 
+		txt_lives_1.text = "" + lives; 
 		txt_lives_2.text = "" + GameMaster.instance.GetLivesByDifficult(); 	
     }
 	public void ToShop()
