@@ -13,16 +13,16 @@ public class Wall : MonoBehaviour {
             Ball ball = col.gameObject.GetComponent<Ball>();
 
             // Mathf.Sign returns 1 for zero, so a zero component is pushed positive.
-            float sign = Mathf.Sign(ball.rb.velocity.x);
-            float sign2 = Mathf.Sign(ball.rb.velocity.z);
+            float signX = Mathf.Sign(ball.rb.velocity.x);
+            float signZ = Mathf.Sign(ball.rb.velocity.z);
 
             // Adds a fixed push along the direction of travel, drops y, then renormalizes to
             // SpeedBall. For example, (1,0,1) with x=2, z=3 becomes (3,0,4), which normalizes to
             // (0.6,0,0.8).
             ball.rb.velocity = new Vector3(
-                ball.rb.velocity.x + x * sign,
+                ball.rb.velocity.x + x * signX,
                 0,
-                ball.rb.velocity.z + z * sign2
+                ball.rb.velocity.z + z * signZ
             ).normalized * GameMaster.instance.SpeedBall;
         }
     }
