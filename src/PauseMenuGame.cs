@@ -193,18 +193,18 @@ public class PauseMenuGame : MonoBehaviour
                 txt_Main.text = Global.langSystem.s_pause;
 
                 // Difficulty: 2 hard, 1 normal, anything else easy.
-                string s = string.Empty;
+                string difficulty = string.Empty;
                 if (Global.currentDifficult == 2)
                 {
-                    s = Global.langSystem.s_hard;
+                    difficulty = Global.langSystem.s_hard;
                 }
                 else if (Global.currentDifficult == 1)
                 {
-                    s = Global.langSystem.s_normal;
+                    difficulty = Global.langSystem.s_normal;
                 }
                 else
                 {
-                    s = Global.langSystem.s_easy;
+                    difficulty = Global.langSystem.s_easy;
                 }
 
                 // Chapter 0 is the tutorial, shown without a chapter or level number.
@@ -214,7 +214,7 @@ public class PauseMenuGame : MonoBehaviour
                 }
                 else
                 {
-                    txt_Chapter.text = Global.langSystem.s_chapter + " " + Global.currentNumChapter + " (" + s + ")";
+                    txt_Chapter.text = Global.langSystem.s_chapter + " " + Global.currentNumChapter + " (" + difficulty + ")";
                 }
 
                 txt_chapterScore.text = Global.langSystem.s_score + ": " + Global.currentScores.GetValue();
