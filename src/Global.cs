@@ -124,8 +124,7 @@ public class Global : MonoBehaviour
 
     public static IEnumerator Wait(float t)
     {
-        WaitForSecondsRealtime ret = new WaitForSecondsRealtime(t);
-        yield return ret;
+        yield return new WaitForSecondsRealtime(t);
     }
 
     #region ИГРОВОЙ СИСТЕМЫ
@@ -142,8 +141,7 @@ public class Global : MonoBehaviour
             typeLang_str = "ru_RU";
         }
         TextAsset locale = Resources.Load<TextAsset>($"Languages/{typeLang_str}");
-        string jsonStr = locale.ToString();
-        langSystem = JsonUtility.FromJson<LangSystem>(jsonStr);
+        langSystem = JsonUtility.FromJson<LangSystem>(locale.ToString());
     }
     #endregion
 
