@@ -723,7 +723,7 @@ public class Global : MonoBehaviour
                 Databaseref.SetRawJsonValueAsync(json);
             }
             MyLog("cntFinishChapter = " + cntFinishChapter);
-            if (cntFinishChapter == 9)
+            if (cntFinishChapter == Consts.cntChapters)
             {
                 MyLog("cntFinishChapter == Consts.cntChapters)");
                 // отправляем данные
@@ -803,7 +803,7 @@ public class Global : MonoBehaviour
                         if (num == -1)
                         {
                             if (child.Child("cntFinish") != null && child.Child("cntFinish").Value != null
-                                && ParseInt(child.Child("cntFinish").Value.ToString()) == 9)
+                                && ParseInt(child.Child("cntFinish").Value.ToString()) == Consts.cntChapters)
                             {
                                 list_UserLeaderboard.Add(ul);
                             }
