@@ -617,7 +617,7 @@ public class Global : MonoBehaviour
         int c_combo = currentMaxCombo.GetValue();
 
         string dlAd = dateLastAd.GetValue();
-        string d_ad = DateTime.UtcNow.ToString("dd-MM-yyyy HH:mm:ss");
+        string d_upd = DateTime.UtcNow.ToString("dd-MM-yyyy HH:mm:ss");
 
         SetKeyPass();
 
@@ -655,8 +655,6 @@ public class Global : MonoBehaviour
 
         dateLastAd.SetValue(dlAd);
 
-        SecureString secure_d_ad = new SecureString(d_ad);
-
         UserApp user = new UserApp(u_id,
                                 nameUser, money, dollar,
                                 invEffects, currentInvEffects,
@@ -665,7 +663,7 @@ public class Global : MonoBehaviour
                                 currentLives, currentMaxCombo,
                                 currentNumChapter, currentNumLevel, currentDifficult,
                                 lastFinishChapter,
-                                dateLastAd, secure_d_ad,
+                                dateLastAd, new SecureString(d_upd),
                                 cnt_breakingBricks,
                                 cnt_posBonus,
                                 cnt_negBonus,
