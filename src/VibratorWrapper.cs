@@ -5,8 +5,8 @@ public static class VibratorWrapper
     static AndroidJavaObject vibrator = null;
     static VibratorWrapper()
     {
-        AndroidJavaClass nativeData = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-        AndroidJavaObject activity = nativeData.GetStatic<AndroidJavaObject>("currentActivity");
+        AndroidJavaClass unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+        AndroidJavaObject activity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
         vibrator = activity.Call<AndroidJavaObject>("getSystemService", "vibrator");
     }
 
