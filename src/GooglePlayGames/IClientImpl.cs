@@ -2,7 +2,6 @@ using System;
 
 using GooglePlayGames.BasicApi;
 using GooglePlayGames.Native.PInvoke;
-using GooglePlayGames.Native.Cwrapper;
 
 
 namespace GooglePlayGames
