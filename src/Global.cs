@@ -124,8 +124,7 @@ public class Global : MonoBehaviour
 
     public static IEnumerator Wait(float t)
     {
-        WaitForSecondsRealtime ret = new WaitForSecondsRealtime(t);
-        yield return ret;
+        yield return new WaitForSecondsRealtime(t);
     }
 
     #region ИГРОВОЙ СИСТЕМЫ
@@ -142,8 +141,7 @@ public class Global : MonoBehaviour
             typeLang_str = "ru_RU";
         }
         TextAsset locale = Resources.Load<TextAsset>($"Languages/{typeLang_str}");
-        string jsonStr = locale.ToString();
-        langSystem = JsonUtility.FromJson<LangSystem>(jsonStr);
+        langSystem = JsonUtility.FromJson<LangSystem>(locale.ToString());
     }
     #endregion
 
@@ -619,7 +617,7 @@ public class Global : MonoBehaviour
         int c_combo = currentMaxCombo.GetValue();
 
         string dlAd = dateLastAd.GetValue();
-        string d_ad = DateTime.UtcNow.ToString("dd-MM-yyyy HH:mm:ss");
+        string d_upd = DateTime.UtcNow.ToString("dd-MM-yyyy HH:mm:ss");
 
         SetKeyPass();
 
@@ -657,8 +655,6 @@ public class Global : MonoBehaviour
 
         dateLastAd.SetValue(dlAd);
 
-        SecureString secure_d_ad = new SecureString(d_ad);
-
         UserApp user = new UserApp(u_id,
                                 nameUser, money, dollar,
                                 invEffects, currentInvEffects,
@@ -667,7 +663,7 @@ public class Global : MonoBehaviour
                                 currentLives, currentMaxCombo,
                                 currentNumChapter, currentNumLevel, currentDifficult,
                                 lastFinishChapter,
-                                dateLastAd, secure_d_ad,
+                                dateLastAd, new SecureString(d_upd),
                                 cnt_breakingBricks,
                                 cnt_posBonus,
                                 cnt_negBonus,
@@ -725,7 +721,7 @@ public class Global : MonoBehaviour
                 Databaseref.SetRawJsonValueAsync(json);
             }
             MyLog("cntFinishChapter = " + cntFinishChapter);
-            if (cntFinishChapter == 9)
+            if (cntFinishChapter == Consts.cntChapters)
             {
                 MyLog("cntFinishChapter == Consts.cntChapters)");
                 // отправляем данные
@@ -805,7 +801,7 @@ public class Global : MonoBehaviour
                         if (num == -1)
                         {
                             if (child.Child("cntFinish") != null && child.Child("cntFinish").Value != null
-                                && ParseInt(child.Child("cntFinish").Value.ToString()) == 9)
+                                && ParseInt(child.Child("cntFinish").Value.ToString()) == Consts.cntChapters)
                             {
                                 list_UserLeaderboard.Add(ul);
                             }
