@@ -3,8 +3,6 @@ using UnityEngine.UI;
 using UnityEngine.SceneManagement;
 
 
-using Achievments = GooglePlayGames.BasicApi.Achievement;
-
 public class WallMainLimit : MonoBehaviour {
 
     /// <summary>

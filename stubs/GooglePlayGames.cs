@@ -14,18 +14,11 @@ namespace GooglePlayGames.BasicApi
 	public class PlayerStats { }
 
 	public class PlayGamesClientConfiguration { }
-
-	public class Achievement { }
 }
 
 namespace GooglePlayGames.Native.PInvoke
 {
 	public class PlatformConfiguration { }
-}
-
-namespace GooglePlayGames.Native.Cwrapper
-{
-	public static class Types { }
 }
 
 namespace Com.Google.Android.Gms.Common.Api
