@@ -18,7 +18,7 @@ public class Brick : MonoBehaviour
     //---------------------------------------
     // get-set 
     public int Score {
-        get { return (int)( (float)score * Global.GetKoef_BrickScore() ); }
+        get { return (int)( score * Global.GetKoef_BrickScore() ); }
     }
     public float HealthMax
     {
