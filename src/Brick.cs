@@ -74,7 +74,6 @@ public class Brick : MonoBehaviour
 
     void FreeMyChild()
     {
-        var parent1 = transform.parent;
         
 
         int lll = 0;
