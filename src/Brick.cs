@@ -76,16 +76,16 @@ public class Brick : MonoBehaviour
     {
         
 
-        int lll = 0;
-        while ( lll < transform.childCount ) {
+        int index = 0;
+        while ( index < transform.childCount ) {
 
-            var child1 = transform.GetChild(lll);
-            if (child1.GetComponent<Brick>()) {
-                child1.parent = null;
-                child1.GetComponent<Rigidbody>().isKinematic = false;
+            var child = transform.GetChild(index);
+            if (child.GetComponent<Brick>()) {
+                child.parent = null;
+                child.GetComponent<Rigidbody>().isKinematic = false;
             }
             else {
-                lll++;
+                index++;
             }
         }
     }
