@@ -108,10 +108,10 @@ public class Brick : MonoBehaviour
 
         //PARTICLE SYSTEM
         if (brickParticle != string.Empty) {
-            GameObject goo = PoolManager.instance.GetObject (brickParticle, 
+            GameObject particle = PoolManager.instance.GetObject (brickParticle, 
                                             new Vector3 (transform.position.x, 0.5f, transform.position.z), 
                                             new Quaternion (-1, 0, 0, 1));
-            goo.GetComponent<ParticleSystem>().Play();
+            particle.GetComponent<ParticleSystem>().Play();
         }
         //PARTICLE SYSTEM
 
