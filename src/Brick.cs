@@ -133,19 +133,19 @@ public class Brick : MonoBehaviour
                     case 1:
                         if (GameMaster.instance.cnt_breakingBricks >= 10 && GameMaster.instance.cnt_breakingBricks < 20) {
                             GameMaster.instance.infoUI.ShowTutorial_AsCoroutine(2, 0.5f);
-                            effect = EffectMaster.instance.Get_Effect_GO(11);
+                            effect = EffectMaster.instance.Get_Effect_GO(Consts.t_e_sizeBall_up);
                         }
                         break;
                     case 2:
                         if (GameMaster.instance.cnt_breakingBricks >= 20 && GameMaster.instance.cnt_breakingBricks < 30) {
                             GameMaster.instance.infoUI.ShowTutorial_AsCoroutine(3, 0.5f);
-                            effect = EffectMaster.instance.Get_Effect_GO(6);
+                            effect = EffectMaster.instance.Get_Effect_GO(Consts.t_e_speed_up);
                         }
                         break;
                     case 3:
                         if (GameMaster.instance.cnt_breakingBricks >= 40 && GameMaster.instance.cnt_breakingBricks < 50) {
                             GameMaster.instance.infoUI.ShowTutorial_AsCoroutine(4, 0.5f);
-                            effect = EffectMaster.instance.Get_Effect_GO(30);
+                            effect = EffectMaster.instance.Get_Effect_GO(Consts.t_e_monet_gold);
                         }
                     break;
                 case 4:
