@@ -42,7 +42,7 @@ public class Brick : MonoBehaviour
         Stat_Default.SetValueParam(this);
         GameMaster.instance.list_bricks.Add(this);
         GetComponent<Rigidbody>().constraints = RigidbodyConstraints.FreezeRotation | RigidbodyConstraints.FreezePositionZ;
-        gameObject.layer = 10;
+        gameObject.layer = (int)Consts.Layers.brick;
         GetComponent<Rigidbody>().isKinematic = true;
 
         if (Global.valueQualityShadow > 0) {
