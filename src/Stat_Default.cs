@@ -1478,6 +1478,6 @@ public class Stat_Default : MonoBehaviour {
 
 		// The shape is created at the brick's position as a child of the brick's transform, and
 		// the reference is kept in emptyBrick.
-		b.emptyBrick = (GameObject)Instantiate (_empty,b.transform.position,Quaternion.Euler (0, deg*90, 0) , b.transform);
+		b.emptyBrick = Instantiate (_empty,b.transform.position,Quaternion.Euler (0, deg*90, 0) , b.transform);
 	}
 }
