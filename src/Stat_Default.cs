@@ -1441,14 +1441,14 @@ public class Stat_Default : MonoBehaviour {
 		// The cube model is the starting value, so a typeMesh the switch below does not list still
 		// gets the cube.
 		GameObject _empty = GameMaster.instance.emptyCube;
-		int deg = 0;
+		int quarterTurns = 0;
 		// Each listed mesh kind picks the matching empty prefab from GameMaster.
 		switch (b.typeMesh) 
 		{
 		case Consts.MeshBricks.cube:
 			{	
 				_empty = GameMaster.instance.emptyCube;
-				deg = UnityEngine.Random.Range(0,4);
+				quarterTurns = UnityEngine.Random.Range(0,4);
 			}break;
 		case Consts.MeshBricks.triangle:
 			{	
@@ -1478,6 +1478,6 @@ public class Stat_Default : MonoBehaviour {
 
 		// The shape is created at the brick's position as a child of the brick's transform, and
 		// the reference is kept in emptyBrick.
-		b.emptyBrick = Instantiate (_empty,b.transform.position,Quaternion.Euler (0, deg*90, 0) , b.transform);
+		b.emptyBrick = Instantiate (_empty,b.transform.position,Quaternion.Euler (0, quarterTurns*90, 0) , b.transform);
 	}
 }
