@@ -51,17 +51,17 @@ public class Item_Effect : MonoBehaviour
 	public void UseEffect(int num){
 		// num is a position among the dictionary's keys, not an effect type. The effect there is
 		// used only if its count is above zero; the shown count then drops by one.
-		int count = 0;
-		foreach (int i in GameMaster.instance.temp_currentInvEffects.Keys){
-			if (count == num) {
-				if (GameMaster.instance.temp_currentInvEffects [i].GetValue() > 0) {
-					EffectMaster.instance.Start_Action_Effect (i);
-					GameMaster.instance.temp_currentInvEffects [i] -= 1;
-					LoadCount (GameMaster.instance.temp_currentInvEffects [i].GetValue(), 5);
+		int index = 0;
+		foreach (int type in GameMaster.instance.temp_currentInvEffects.Keys){
+			if (index == num) {
+				if (GameMaster.instance.temp_currentInvEffects [type].GetValue() > 0) {
+					EffectMaster.instance.Start_Action_Effect (type);
+					GameMaster.instance.temp_currentInvEffects [type] -= 1;
+					LoadCount (GameMaster.instance.temp_currentInvEffects [type].GetValue(), 5);
 				}
 				break;
 			}
-			count++;
+			index++;
 		}
 	}
 
