@@ -18,7 +18,7 @@ public class Brick : MonoBehaviour
     //---------------------------------------
     // get-set 
     public int Score {
-        get { return (int)( (float)score * Global.GetKoef_BrickScore() ); }
+        get { return (int)( score * Global.GetKoef_BrickScore() ); }
     }
     public float HealthMax
     {
@@ -42,7 +42,7 @@ public class Brick : MonoBehaviour
         Stat_Default.SetValueParam(this);
         GameMaster.instance.list_bricks.Add(this);
         GetComponent<Rigidbody>().constraints = RigidbodyConstraints.FreezeRotation | RigidbodyConstraints.FreezePositionZ;
-        gameObject.layer = 10;
+        gameObject.layer = (int)Consts.Layers.brick;
         GetComponent<Rigidbody>().isKinematic = true;
 
         if (Global.valueQualityShadow > 0) {
@@ -74,19 +74,18 @@ public class Brick : MonoBehaviour
 
     void FreeMyChild()
     {
-        var parent1 = transform.parent;
         
 
-        int lll = 0;
-        while ( lll < transform.childCount ) {
+        int index = 0;
+        while ( index < transform.childCount ) {
 
-            var child1 = transform.GetChild(lll);
-            if (child1.GetComponent<Brick>()) {
-                child1.parent = null;
-                child1.GetComponent<Rigidbody>().isKinematic = false;
+            var child = transform.GetChild(index);
+            if (child.GetComponent<Brick>()) {
+                child.parent = null;
+                child.GetComponent<Rigidbody>().isKinematic = false;
             }
             else {
-                lll++;
+                index++;
             }
         }
     }
@@ -109,10 +108,10 @@ public class Brick : MonoBehaviour
 
         //PARTICLE SYSTEM
         if (brickParticle != string.Empty) {
-            GameObject goo = PoolManager.instance.GetObject (brickParticle, 
+            GameObject particle = PoolManager.instance.GetObject (brickParticle, 
                                             new Vector3 (transform.position.x, 0.5f, transform.position.z), 
                                             new Quaternion (-1, 0, 0, 1));
-            goo.GetComponent<ParticleSystem>().Play();
+            particle.GetComponent<ParticleSystem>().Play();
         }
         //PARTICLE SYSTEM
 
@@ -134,19 +133,19 @@ public class Brick : MonoBehaviour
                     case 1:
                         if (GameMaster.instance.cnt_breakingBricks >= 10 && GameMaster.instance.cnt_breakingBricks < 20) {
                             GameMaster.instance.infoUI.ShowTutorial_AsCoroutine(2, 0.5f);
-                            effect = EffectMaster.instance.Get_Effect_GO(11);
+                            effect = EffectMaster.instance.Get_Effect_GO(Consts.t_e_sizeBall_up);
                         }
                         break;
                     case 2:
                         if (GameMaster.instance.cnt_breakingBricks >= 20 && GameMaster.instance.cnt_breakingBricks < 30) {
                             GameMaster.instance.infoUI.ShowTutorial_AsCoroutine(3, 0.5f);
-                            effect = EffectMaster.instance.Get_Effect_GO(6);
+                            effect = EffectMaster.instance.Get_Effect_GO(Consts.t_e_speed_up);
                         }
                         break;
                     case 3:
                         if (GameMaster.instance.cnt_breakingBricks >= 40 && GameMaster.instance.cnt_breakingBricks < 50) {
                             GameMaster.instance.infoUI.ShowTutorial_AsCoroutine(4, 0.5f);
-                            effect = EffectMaster.instance.Get_Effect_GO(30);
+                            effect = EffectMaster.instance.Get_Effect_GO(Consts.t_e_monet_gold);
                         }
                     break;
                 case 4:
