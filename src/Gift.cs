@@ -31,7 +31,7 @@ public class Gift : MonoBehaviour, IRewardedVideoAdListener {
 	}
 
 	void GetKeyCode() {
-		if (Input.GetKey(KeyCode.Escape) && (Time.time - Global.TimePressActivePage) > .2f) {
+		if (Input.GetKey(KeyCode.Escape) && (Time.time - Global.TimePressActivePage) > Consts.timePressBtnBack) {
 			if(Global.numActivePage != Consts.ActivePage.Gift)
 				return;
 			

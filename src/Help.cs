@@ -51,7 +51,7 @@ public class Help_Effects : MonoBehaviour
     void GetKeyCode()
     {
         //Выход назад на Esc если находишься в этом экране
-        if(Input.GetKey(KeyCode.Escape) && Time.time - Global.TimePressActivePage > 0.2f)
+        if(Input.GetKey(KeyCode.Escape) && Time.time - Global.TimePressActivePage > Consts.timePressBtnBack)
         {
             if(Global.numActivePage == Consts.ActivePage.Help)
             {

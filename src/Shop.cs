@@ -86,7 +86,7 @@ public class Shop : MonoBehaviour {
     void GetKeyCode()
     {
         if (Input.GetKey(KeyCode.Escape))
-            if (Time.time - Global.TimePressActivePage > 0.2f)
+            if (Time.time - Global.TimePressActivePage > Consts.timePressBtnBack)
             {
                 switch (Global.numActivePage)
                 {
