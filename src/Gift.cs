@@ -218,24 +218,24 @@ public class Gift : MonoBehaviour, IRewardedVideoAdListener {
 		// 100, 60-64 gives 10 dollars, 65-99 gives 25 coins.
 		if ((Global.num_effects_positive.Where (w => w == num).Count () + Global.num_effects_balls.Where (w => w == num).Count () + Global.num_effects_monet.Where (w => w == num).Count () + Global.num_effects_shootBall.Where (w => w == num).Count () + Global.num_effects_weapon.Where (w => w == num).Count ()) == 0) {
 			if (num < 50)
-				num = 29;
+				num = Consts.t_e_monet_silver;
 			else if (num < 60)
-				num = 30;
+				num = Consts.t_e_monet_gold;
 			else if (num < 65)
-				num = 111;
+				num = Consts.t_e_monet_dollar;
 			else
-				num = 28;
+				num = Consts.t_e_monet_bronze;
 		}
 
 		// The remapped values 28, 29, 30 and 111 double as sprite ids for the reward image below,
 		// so they must not collide with effect numbers.
-		if (num == 111)
+		if (num == Consts.t_e_monet_dollar)
 			Global.dollar += 10;
-		else if (num == 30)
+		else if (num == Consts.t_e_monet_gold)
 			Global.money += 100;
-		else if (num == 29)
+		else if (num == Consts.t_e_monet_silver)
 			Global.money += 50;
-		else if (num == 28)
+		else if (num == Consts.t_e_monet_bronze)
 			Global.money += 25;
 		else {
 			Global.SetValueInvEffects (num, Global.GetValueInvEffects (num) + 1);
