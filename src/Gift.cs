@@ -85,9 +85,9 @@ public class Gift : MonoBehaviour, IRewardedVideoAdListener {
 		DateTime dateNow = DateTime.ParseExact (DateTime.UtcNow.ToString ("MM-dd-yyyy HH:mm:ss", CultureInfo.InvariantCulture), "MM-dd-yyyy HH:mm:ss", CultureInfo.InvariantCulture);
 		// A stored time in the future (clock changed back) keeps this loop running until real time
 		// catches up; a missing or unparseable value falls back to 2000, so the loop is skipped.
-		while (dateNow < (dateLastAd.AddMinutes (30))) {
+		while (dateNow < (dateLastAd.AddMinutes (Consts.timeBetweenRewardAds))) {
 			dateNow = DateTime.ParseExact (DateTime.UtcNow.ToString ("MM-dd-yyyy HH:mm:ss", CultureInfo.InvariantCulture), "MM-dd-yyyy HH:mm:ss", CultureInfo.InvariantCulture);
-			TimeSpan ts = dateLastAd.AddMinutes (30) - dateNow;
+			TimeSpan ts = dateLastAd.AddMinutes (Consts.timeBetweenRewardAds) - dateNow;
 			// Only hours, minutes and seconds are shown; with a 30-minute gap Hours stays 0 unless
 			// the stored date lies ahead of now, e.g. 00:29:59 right after a reward.
 			txt_main.text = ""  + (ts.Hours < 10 ? "0" + ts.Hours : "" + ts.Hours) + ":" + (ts.Minutes < 10 ? "0" + ts.Minutes : "" + ts.Minutes) + ":" + (ts.Seconds < 10 ? "0" + ts.Seconds : "" + ts.Seconds);
