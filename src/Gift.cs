@@ -15,15 +15,15 @@ public class Gift : MonoBehaviour, IRewardedVideoAdListener {
 
 	public bool loadingAnim;
 
-	EffectMaster em;
+	EffectMaster effectMaster;
 
 	DateTime dateLastAd;
 
 	float posX_txt_main_wait = 125f, posX_txt_main_load = 150f, posX_txt_main_ready = 135f, posX_txt_main_received = 95f, posX_txt_main_internet = 10f;
 
 	void Start () {
-		em = new EffectMaster ();
-		em.LoadSpriteAll ();
+		effectMaster = new EffectMaster ();
+		effectMaster.LoadSpriteAll ();
 	}
 
 	void Update () {
@@ -51,11 +51,10 @@ public class Gift : MonoBehaviour, IRewardedVideoAdListener {
 		}
 
 
-		string val = Global.dateLastAd.GetValue ();
 		DateTime date;
 		// The exact invariant-culture format must match what CalcReward writes; any other stored
 		// text counts as "never watched" and the bonus is available at once.
-		if (DateTime.TryParseExact (val, "MM-dd-yyyy HH:mm:ss", CultureInfo.InvariantCulture, DateTimeStyles.None, out date))
+		if (DateTime.TryParseExact (Global.dateLastAd.GetValue (), "MM-dd-yyyy HH:mm:ss", CultureInfo.InvariantCulture, DateTimeStyles.None, out date))
 			dateLastAd = date;
 		else
 			dateLastAd = DateTime.ParseExact ("01-01-2000 00:00:00", "MM-dd-yyyy HH:mm:ss", CultureInfo.InvariantCulture);
@@ -244,8 +243,7 @@ public class Gift : MonoBehaviour, IRewardedVideoAdListener {
 		img_AdMobVideo.gameObject.SetActive (false);
 
 
-		Sprite spr = em.Get_Effect_Sprite (num);
-		img_Bonus.sprite = spr;
+		img_Bonus.sprite = effectMaster.Get_Effect_Sprite (num);
 		img_Bonus.gameObject.SetActive (true);
 
 
