@@ -167,10 +167,10 @@ public class Shop : MonoBehaviour {
 
                     for (int i = 0; i < list_items.Count; i++)
                     {
-                        var t_i = list_items[i].GetComponent<Shop_Item_Record>();
+                        var item = list_items[i].GetComponent<Shop_Item_Record>();
 
-                        t_i.LoadCount(Global.GetValueInvEffects(t_i.typeEffect).GetValue(), 5);
-                        t_i.txt_buy.text = Global.langSystem.s_buy;
+                        item.LoadCount(Global.GetValueInvEffects(item.typeEffect).GetValue(), 5);
+                        item.txt_buy.text = Global.langSystem.s_buy;
                     }
 
                         
@@ -270,13 +270,13 @@ public class Shop : MonoBehaviour {
 
         img_Item_Buy.sprite = effectMaster.Get_Effect_Sprite(numActiveEffect);
 
-        int val1;
-        int val2;
+        int costMonet;
+        int costDollar;
 
-        Set_Cost_Monet(numActiveEffect, out val1, out val2);
+        Set_Cost_Monet(numActiveEffect, out costMonet, out costDollar);
 
-        costMonetActiveEffect = val1;
-        costDollarActiveEffect = val2;
+        costMonetActiveEffect = costMonet;
+        costDollarActiveEffect = costDollar;
 
         ValueCount = 1;
 
@@ -287,7 +287,7 @@ public class Shop : MonoBehaviour {
 
         txt_valueCount.text = "" + valueCount;
 
-        SetValuesCost(val1 * ValueCount, val2 * ValueCount);
+        SetValuesCost(costMonet * ValueCount, costDollar * ValueCount);
         CheckPossibleBuy();
         
         txt_name.transform.parent = windowBuy.transform;
@@ -478,36 +478,36 @@ public class Shop : MonoBehaviour {
 
         int cntRowsRecords = cntRows + plus;
 
-        int valNumRecord = 0;
+        int numRecord = 0;
         int numRows = 0;
 
         for (int posY = 0; posY < cntRowsRecords; posY++)
         {
             for (int posX = 0; posX < 3; posX++)
             {
-                if (valNumRecord < list_num_effects_for_buy.Count)
+                if (numRecord < list_num_effects_for_buy.Count)
                 {
 
-                    var t_rec = Instantiate(prefab_item_buy, scroll.transform).GetComponent<Shop_Item_Record>();
+                    var record = Instantiate(prefab_item_buy, scroll.transform).GetComponent<Shop_Item_Record>();
         
-                    t_rec.transform.localPosition = new Vector3(startPosItem.x + valueX * posX, startPosItem.y - valueY * posY, startPosItem.z);
-                    t_rec.typeEffect = list_num_effects_for_buy[valNumRecord];
-                    t_rec.LoadImage(effectMaster.Get_Effect_Sprite(t_rec.typeEffect));
+                    record.transform.localPosition = new Vector3(startPosItem.x + valueX * posX, startPosItem.y - valueY * posY, startPosItem.z);
+                    record.typeEffect = list_num_effects_for_buy[numRecord];
+                    record.LoadImage(effectMaster.Get_Effect_Sprite(record.typeEffect));
 
                     // Stacks above 5 from saved data are cut back to 5 before display.
-                    if (Global.GetValueInvEffects(t_rec.typeEffect).GetValue() > 5)
-                        Global.GetValueInvEffects(t_rec.typeEffect).SetValue(5);
+                    if (Global.GetValueInvEffects(record.typeEffect).GetValue() > 5)
+                        Global.GetValueInvEffects(record.typeEffect).SetValue(5);
 
-                    t_rec.LoadCount(Global.GetValueInvEffects(t_rec.typeEffect).GetValue(), 5);
-                    t_rec.txt_buy.text = Global.langSystem.s_buy;
+                    record.LoadCount(Global.GetValueInvEffects(record.typeEffect).GetValue(), 5);
+                    record.txt_buy.text = Global.langSystem.s_buy;
 
                     // Each item's button is wired one frame at a time; the record index is
                     // captured in the listener.
-                    yield return StartCoroutine(SetButtonBuy(t_rec.gameObject, valNumRecord));
+                    yield return StartCoroutine(SetButtonBuy(record.gameObject, numRecord));
 
-                    list_items.Add(t_rec);
+                    list_items.Add(record);
 
-                    valNumRecord++;
+                    numRecord++;
                 }
             }
 
@@ -534,42 +534,42 @@ public class Shop : MonoBehaviour {
 
         int numRows = 0;
 
-        int t_count = 0;
-        int t_price = 0;
+        int count = 0;
+        int price = 0;
 
         for (int posY = 0; posY < cntRowsRecords; posY++)
         {
-            var t_rec = Instantiate(prefab_item_currency, scrollCurrency.transform).GetComponent<Shop_Item_Currency_Record>();
+            var record = Instantiate(prefab_item_currency, scrollCurrency.transform).GetComponent<Shop_Item_Currency_Record>();
 
-            t_rec.transform.localPosition = new Vector3(0, startPosItemCurrency.y - valueY_Cur * posY, 0);
+            record.transform.localPosition = new Vector3(0, startPosItemCurrency.y - valueY_Cur * posY, 0);
 
             switch(posY)
             {
                 case 0:
-                    t_count = 150;
-                    t_price = 15;
+                    count = 150;
+                    price = 15;
                     break;
                 case 1:
-                    t_count = 350;
-                    t_price = 30;
+                    count = 350;
+                    price = 30;
                     break;
                 case 2:
-                    t_count = 600;
-                    t_price = 50;
+                    count = 600;
+                    price = 50;
                     break;
                 case 3:
-                    t_count = 1250;
-                    t_price = 100;
+                    count = 1250;
+                    price = 100;
                     break;
             }
 
-            t_rec.SetCount(t_count);
-            t_rec.SetPrice(t_price);
+            record.SetCount(count);
+            record.SetPrice(price);
 
             // The row index 0..3 becomes the argument to BuyConsumable.
-            yield return StartCoroutine(SetButtonBuyCurrency(t_rec.gameObject, numRows));
+            yield return StartCoroutine(SetButtonBuyCurrency(record.gameObject, numRows));
 
-            list_items_currency.Add(t_rec);
+            list_items_currency.Add(record);
     
             numRows++;
         }
