@@ -517,8 +517,7 @@ public class Shop : MonoBehaviour {
         // Scrolling is needed from 3 rows up: with 4 rows, maxY = 145 × (4 − 2.65) = 195.75.
         if (numRows >= 3)
         {
-            float new_h = numRows - 2.65f;
-            scroll.GetComponent<ScrollUI>().maxY = valueY * new_h;
+            scroll.GetComponent<ScrollUI>().maxY = valueY * (numRows - 2.65f);
         }
         
         txt_main.gameObject.SetActive(false);
@@ -577,8 +576,7 @@ public class Shop : MonoBehaviour {
         // With 4 rows, maxY = 135 × (4 − 2.8) = 162.
         if (numRows >= 3)
         {
-            float new_h = numRows - 2.8f;
-            scrollCurrency.GetComponent<ScrollUI>().maxY = valueY_Cur * new_h;
+            scrollCurrency.GetComponent<ScrollUI>().maxY = valueY_Cur * (numRows - 2.8f);
         }
 
         txt_main.gameObject.SetActive(false);
