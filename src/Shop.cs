@@ -545,20 +545,20 @@ public class Shop : MonoBehaviour {
             switch(posY)
             {
                 case 0:
-                    count = 150;
-                    price = 15;
+                    count = (int)Consts.CountCurrencyDollar.small;
+                    price = (int)Consts.PriceCurrencyDollar.small;
                     break;
                 case 1:
-                    count = 350;
-                    price = 30;
+                    count = (int)Consts.CountCurrencyDollar.medium;
+                    price = (int)Consts.PriceCurrencyDollar.medium;
                     break;
                 case 2:
-                    count = 600;
-                    price = 50;
+                    count = (int)Consts.CountCurrencyDollar.big;
+                    price = (int)Consts.PriceCurrencyDollar.big;
                     break;
                 case 3:
-                    count = 1250;
-                    price = 100;
+                    count = (int)Consts.CountCurrencyDollar.veryBig;
+                    price = (int)Consts.PriceCurrencyDollar.veryBig;
                     break;
             }
 
