@@ -114,8 +114,8 @@ public class Help_Effects : MonoBehaviour
     public IEnumerator LoadEffects(bool update)
 	{
 			yield return null;
-			EffectMaster EffectMaster = new EffectMaster();
-			EffectMaster.LoadSpriteAll ();
+			EffectMaster effectMaster = new EffectMaster();
+			effectMaster.LoadSpriteAll ();
 
 			int cntRecords = 0; //Суммарное количество records
 
@@ -127,7 +127,7 @@ public class Help_Effects : MonoBehaviour
                 {                    
                     var clone_Eff = Instantiate (prefab, negative.gameObject.transform) as Help_Effects_Record;
                     Help_Effects_Record dn = clone_Eff.GetComponent<Help_Effects_Record> ();
-                    dn.LoadImage(EffectMaster.Get_Effect_Sprite(Global.num_effects_negative[i]));
+                    dn.LoadImage(effectMaster.Get_Effect_Sprite(Global.num_effects_negative[i]));
                     dn.transform.localPosition = new Vector3(posRecord.x, posRecord.y - valueY_Record * i, posRecord.z);
                     list_effects_negative.Add(dn);                    
                 }
@@ -144,7 +144,7 @@ public class Help_Effects : MonoBehaviour
                 {                    
                     var clone_Eff = Instantiate (prefab, positive.gameObject.transform) as Help_Effects_Record;
                     Help_Effects_Record dp = clone_Eff.GetComponent<Help_Effects_Record> ();
-                    dp.LoadImage(EffectMaster.Get_Effect_Sprite(Global.num_effects_positive[i]));
+                    dp.LoadImage(effectMaster.Get_Effect_Sprite(Global.num_effects_positive[i]));
                     dp.transform.localPosition = new Vector3(posRecord.x, posRecord.y - valueY_Record * i, posRecord.z);
                     list_effects_positive.Add(dp);
                 }                    
@@ -162,7 +162,7 @@ public class Help_Effects : MonoBehaviour
                 {                    
                     var clone_Eff = Instantiate(prefab, balls.gameObject.transform) as Help_Effects_Record;
                     Help_Effects_Record db = clone_Eff.GetComponent<Help_Effects_Record>();
-                    db.LoadImage(EffectMaster.Get_Effect_Sprite(Global.num_effects_balls[i]));
+                    db.LoadImage(effectMaster.Get_Effect_Sprite(Global.num_effects_balls[i]));
                     db.transform.localPosition = new Vector3(posRecord.x, posRecord.y - valueY_Record * i, posRecord.z);
                     list_effects_balls.Add(db);
                 }                    
@@ -180,7 +180,7 @@ public class Help_Effects : MonoBehaviour
                 {                    
                     var clone_Eff = Instantiate(prefab, monet.gameObject.transform) as Help_Effects_Record;
                     Help_Effects_Record dm = clone_Eff.GetComponent<Help_Effects_Record>();
-                    dm.LoadImage(EffectMaster.Get_Effect_Sprite(Global.num_effects_monet[i]));
+                    dm.LoadImage(effectMaster.Get_Effect_Sprite(Global.num_effects_monet[i]));
                     dm.transform.localPosition = new Vector3(posRecord.x, posRecord.y - valueY_Record * i, posRecord.z);
                     list_effects_monet.Add(dm);
                 }                    
@@ -198,7 +198,7 @@ public class Help_Effects : MonoBehaviour
                 {                    
                     var clone_Eff = Instantiate(prefab, shootBall.gameObject.transform) as Help_Effects_Record;
                     Help_Effects_Record ds = clone_Eff.GetComponent<Help_Effects_Record>();
-                    ds.LoadImage(EffectMaster.Get_Effect_Sprite(Global.num_effects_shootBall[i]));
+                    ds.LoadImage(effectMaster.Get_Effect_Sprite(Global.num_effects_shootBall[i]));
                     ds.transform.localPosition = new Vector3(posRecord.x, posRecord.y - valueY_Record * i, posRecord.z);
                     list_effects_shootBall.Add(ds);
                 }                    
@@ -216,7 +216,7 @@ public class Help_Effects : MonoBehaviour
                 {                    
                     var clone_Eff = Instantiate(prefab, weapon.gameObject.transform) as Help_Effects_Record;
                     Help_Effects_Record dw = clone_Eff.GetComponent<Help_Effects_Record>();
-                    dw.LoadImage(EffectMaster.Get_Effect_Sprite(Global.num_effects_weapon[i]));
+                    dw.LoadImage(effectMaster.Get_Effect_Sprite(Global.num_effects_weapon[i]));
                     dw.transform.localPosition = new Vector3(posRecord.x, posRecord.y - valueY_Record * i, posRecord.z);
                     list_effects_weapon.Add(dw);
                 }                    
