@@ -125,11 +125,10 @@ public class Help_Effects : MonoBehaviour
 				cntRecords++;
                 if(!update)
                 {                    
-                    var clone_Eff = Instantiate (prefab, negative.gameObject.transform) as Help_Effects_Record;
-                    Help_Effects_Record dn = clone_Eff.GetComponent<Help_Effects_Record> ();
-                    dn.LoadImage(effectMaster.Get_Effect_Sprite(Global.num_effects_negative[i]));
-                    dn.transform.localPosition = new Vector3(posRecord.x, posRecord.y - valueY_Record * i, posRecord.z);
-                    list_effects_negative.Add(dn);                    
+                    Help_Effects_Record record = Instantiate(prefab, negative.gameObject.transform).GetComponent<Help_Effects_Record>();
+                    record.LoadImage(effectMaster.Get_Effect_Sprite(Global.num_effects_negative[i]));
+                    record.transform.localPosition = new Vector3(posRecord.x, posRecord.y - valueY_Record * i, posRecord.z);
+                    list_effects_negative.Add(record);                    
                 }
                 list_effects_negative[i].LoadInfo(Global.langSystem.effects_name_negative[i], Global.langSystem.effects_negative[i]);                    
             }
@@ -142,11 +141,10 @@ public class Help_Effects : MonoBehaviour
 				cntRecords++;
                 if(!update || list_effects_positive.Count <= i)
                 {                    
-                    var clone_Eff = Instantiate (prefab, positive.gameObject.transform) as Help_Effects_Record;
-                    Help_Effects_Record dp = clone_Eff.GetComponent<Help_Effects_Record> ();
-                    dp.LoadImage(effectMaster.Get_Effect_Sprite(Global.num_effects_positive[i]));
-                    dp.transform.localPosition = new Vector3(posRecord.x, posRecord.y - valueY_Record * i, posRecord.z);
-                    list_effects_positive.Add(dp);
+                    Help_Effects_Record record = Instantiate(prefab, positive.gameObject.transform).GetComponent<Help_Effects_Record>();
+                    record.LoadImage(effectMaster.Get_Effect_Sprite(Global.num_effects_positive[i]));
+                    record.transform.localPosition = new Vector3(posRecord.x, posRecord.y - valueY_Record * i, posRecord.z);
+                    list_effects_positive.Add(record);
                 }                    
                 list_effects_positive[i].LoadInfo(Global.langSystem.effects_name_positive[i], Global.langSystem.effects_positive[i]);
             }
@@ -160,11 +158,10 @@ public class Help_Effects : MonoBehaviour
                 cntRecords++;
                 if(!update || list_effects_balls.Count <= i)
                 {                    
-                    var clone_Eff = Instantiate(prefab, balls.gameObject.transform) as Help_Effects_Record;
-                    Help_Effects_Record db = clone_Eff.GetComponent<Help_Effects_Record>();
-                    db.LoadImage(effectMaster.Get_Effect_Sprite(Global.num_effects_balls[i]));
-                    db.transform.localPosition = new Vector3(posRecord.x, posRecord.y - valueY_Record * i, posRecord.z);
-                    list_effects_balls.Add(db);
+                    Help_Effects_Record record = Instantiate(prefab, balls.gameObject.transform).GetComponent<Help_Effects_Record>();
+                    record.LoadImage(effectMaster.Get_Effect_Sprite(Global.num_effects_balls[i]));
+                    record.transform.localPosition = new Vector3(posRecord.x, posRecord.y - valueY_Record * i, posRecord.z);
+                    list_effects_balls.Add(record);
                 }                    
                 list_effects_balls[i].LoadInfo(Global.langSystem.effects_name_balls[i], Global.langSystem.effects_balls[i]);                
             }
@@ -178,11 +175,10 @@ public class Help_Effects : MonoBehaviour
                 cntRecords++;
                 if(!update || list_effects_monet.Count <= i)
                 {                    
-                    var clone_Eff = Instantiate(prefab, monet.gameObject.transform) as Help_Effects_Record;
-                    Help_Effects_Record dm = clone_Eff.GetComponent<Help_Effects_Record>();
-                    dm.LoadImage(effectMaster.Get_Effect_Sprite(Global.num_effects_monet[i]));
-                    dm.transform.localPosition = new Vector3(posRecord.x, posRecord.y - valueY_Record * i, posRecord.z);
-                    list_effects_monet.Add(dm);
+                    Help_Effects_Record record = Instantiate(prefab, monet.gameObject.transform).GetComponent<Help_Effects_Record>();
+                    record.LoadImage(effectMaster.Get_Effect_Sprite(Global.num_effects_monet[i]));
+                    record.transform.localPosition = new Vector3(posRecord.x, posRecord.y - valueY_Record * i, posRecord.z);
+                    list_effects_monet.Add(record);
                 }                    
                     list_effects_monet[i].LoadInfo(Global.langSystem.effects_name_monet[i], Global.langSystem.effects_monet[i]);
             }
@@ -196,11 +192,10 @@ public class Help_Effects : MonoBehaviour
                 cntRecords++;
                 if(!update || list_effects_shootBall.Count <= i)
                 {                    
-                    var clone_Eff = Instantiate(prefab, shootBall.gameObject.transform) as Help_Effects_Record;
-                    Help_Effects_Record ds = clone_Eff.GetComponent<Help_Effects_Record>();
-                    ds.LoadImage(effectMaster.Get_Effect_Sprite(Global.num_effects_shootBall[i]));
-                    ds.transform.localPosition = new Vector3(posRecord.x, posRecord.y - valueY_Record * i, posRecord.z);
-                    list_effects_shootBall.Add(ds);
+                    Help_Effects_Record record = Instantiate(prefab, shootBall.gameObject.transform).GetComponent<Help_Effects_Record>();
+                    record.LoadImage(effectMaster.Get_Effect_Sprite(Global.num_effects_shootBall[i]));
+                    record.transform.localPosition = new Vector3(posRecord.x, posRecord.y - valueY_Record * i, posRecord.z);
+                    list_effects_shootBall.Add(record);
                 }                    
                 list_effects_shootBall[i].LoadInfo(Global.langSystem.effects_name_shootBall[i], Global.langSystem.effects_shootBall[i]);
             }
@@ -214,11 +209,10 @@ public class Help_Effects : MonoBehaviour
                 cntRecords++;
                 if(!update || list_effects_weapon.Count <= i)
                 {                    
-                    var clone_Eff = Instantiate(prefab, weapon.gameObject.transform) as Help_Effects_Record;
-                    Help_Effects_Record dw = clone_Eff.GetComponent<Help_Effects_Record>();
-                    dw.LoadImage(effectMaster.Get_Effect_Sprite(Global.num_effects_weapon[i]));
-                    dw.transform.localPosition = new Vector3(posRecord.x, posRecord.y - valueY_Record * i, posRecord.z);
-                    list_effects_weapon.Add(dw);
+                    Help_Effects_Record record = Instantiate(prefab, weapon.gameObject.transform).GetComponent<Help_Effects_Record>();
+                    record.LoadImage(effectMaster.Get_Effect_Sprite(Global.num_effects_weapon[i]));
+                    record.transform.localPosition = new Vector3(posRecord.x, posRecord.y - valueY_Record * i, posRecord.z);
+                    list_effects_weapon.Add(record);
                 }                    
                 list_effects_weapon[i].LoadInfo(Global.langSystem.effects_name_weapon[i], Global.langSystem.effects_weapon[i]);
             }
