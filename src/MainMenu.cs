@@ -76,8 +76,7 @@ public class MainMenu : MonoBehaviour
                 yield break;
             }
 
-            FirebaseUser firebaseUser = task.Result;
-            string id = firebaseUser.UserId;
+            string id = task.Result.UserId;
             UserApp user = Global.CreateNewUser("Player_" + id.Substring(0, Mathf.Min(6, id.Length)), id);
             Global.RememberUser(user);
             Global.SaveUserData();
