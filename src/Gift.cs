@@ -15,15 +15,15 @@ public class Gift : MonoBehaviour, IRewardedVideoAdListener {
 
 	public bool loadingAnim;
 
-	EffectMaster em;
+	EffectMaster effectMaster;
 
 	DateTime dateLastAd;
 
 	float posX_txt_main_wait = 125f, posX_txt_main_load = 150f, posX_txt_main_ready = 135f, posX_txt_main_received = 95f, posX_txt_main_internet = 10f;
 
 	void Start () {
-		em = new EffectMaster ();
-		em.LoadSpriteAll ();
+		effectMaster = new EffectMaster ();
+		effectMaster.LoadSpriteAll ();
 	}
 
 	void Update () {
@@ -31,7 +31,7 @@ public class Gift : MonoBehaviour, IRewardedVideoAdListener {
 	}
 
 	void GetKeyCode() {
-		if (Input.GetKey(KeyCode.Escape) && (Time.time - Global.TimePressActivePage) > .2f) {
+		if (Input.GetKey(KeyCode.Escape) && (Time.time - Global.TimePressActivePage) > Consts.timePressBtnBack) {
 			if(Global.numActivePage != Consts.ActivePage.Gift)
 				return;
 			
@@ -51,11 +51,10 @@ public class Gift : MonoBehaviour, IRewardedVideoAdListener {
 		}
 
 
-		string val = Global.dateLastAd.GetValue ();
 		DateTime date;
 		// The exact invariant-culture format must match what CalcReward writes; any other stored
 		// text counts as "never watched" and the bonus is available at once.
-		if (DateTime.TryParseExact (val, "MM-dd-yyyy HH:mm:ss", CultureInfo.InvariantCulture, DateTimeStyles.None, out date))
+		if (DateTime.TryParseExact (Global.dateLastAd.GetValue (), "MM-dd-yyyy HH:mm:ss", CultureInfo.InvariantCulture, DateTimeStyles.None, out date))
 			dateLastAd = date;
 		else
 			dateLastAd = DateTime.ParseExact ("01-01-2000 00:00:00", "MM-dd-yyyy HH:mm:ss", CultureInfo.InvariantCulture);
@@ -85,9 +84,9 @@ public class Gift : MonoBehaviour, IRewardedVideoAdListener {
 		DateTime dateNow = DateTime.ParseExact (DateTime.UtcNow.ToString ("MM-dd-yyyy HH:mm:ss", CultureInfo.InvariantCulture), "MM-dd-yyyy HH:mm:ss", CultureInfo.InvariantCulture);
 		// A stored time in the future (clock changed back) keeps this loop running until real time
 		// catches up; a missing or unparseable value falls back to 2000, so the loop is skipped.
-		while (dateNow < (dateLastAd.AddMinutes (30))) {
+		while (dateNow < (dateLastAd.AddMinutes (Consts.timeBetweenRewardAds))) {
 			dateNow = DateTime.ParseExact (DateTime.UtcNow.ToString ("MM-dd-yyyy HH:mm:ss", CultureInfo.InvariantCulture), "MM-dd-yyyy HH:mm:ss", CultureInfo.InvariantCulture);
-			TimeSpan ts = dateLastAd.AddMinutes (30) - dateNow;
+			TimeSpan ts = dateLastAd.AddMinutes (Consts.timeBetweenRewardAds) - dateNow;
 			// Only hours, minutes and seconds are shown; with a 30-minute gap Hours stays 0 unless
 			// the stored date lies ahead of now, e.g. 00:29:59 right after a reward.
 			txt_main.text = ""  + (ts.Hours < 10 ? "0" + ts.Hours : "" + ts.Hours) + ":" + (ts.Minutes < 10 ? "0" + ts.Minutes : "" + ts.Minutes) + ":" + (ts.Seconds < 10 ? "0" + ts.Seconds : "" + ts.Seconds);
@@ -218,24 +217,24 @@ public class Gift : MonoBehaviour, IRewardedVideoAdListener {
 		// 100, 60-64 gives 10 dollars, 65-99 gives 25 coins.
 		if ((Global.num_effects_positive.Where (w => w == num).Count () + Global.num_effects_balls.Where (w => w == num).Count () + Global.num_effects_monet.Where (w => w == num).Count () + Global.num_effects_shootBall.Where (w => w == num).Count () + Global.num_effects_weapon.Where (w => w == num).Count ()) == 0) {
 			if (num < 50)
-				num = 29;
+				num = Consts.t_e_monet_silver;
 			else if (num < 60)
-				num = 30;
+				num = Consts.t_e_monet_gold;
 			else if (num < 65)
-				num = 111;
+				num = Consts.t_e_monet_dollar;
 			else
-				num = 28;
+				num = Consts.t_e_monet_bronze;
 		}
 
 		// The remapped values 28, 29, 30 and 111 double as sprite ids for the reward image below,
 		// so they must not collide with effect numbers.
-		if (num == 111)
+		if (num == Consts.t_e_monet_dollar)
 			Global.dollar += 10;
-		else if (num == 30)
+		else if (num == Consts.t_e_monet_gold)
 			Global.money += 100;
-		else if (num == 29)
+		else if (num == Consts.t_e_monet_silver)
 			Global.money += 50;
-		else if (num == 28)
+		else if (num == Consts.t_e_monet_bronze)
 			Global.money += 25;
 		else {
 			Global.SetValueInvEffects (num, Global.GetValueInvEffects (num) + 1);
@@ -244,8 +243,7 @@ public class Gift : MonoBehaviour, IRewardedVideoAdListener {
 		img_AdMobVideo.gameObject.SetActive (false);
 
 
-		Sprite spr = em.Get_Effect_Sprite (num);
-		img_Bonus.sprite = spr;
+		img_Bonus.sprite = effectMaster.Get_Effect_Sprite (num);
 		img_Bonus.gameObject.SetActive (true);
 
 
