@@ -146,26 +146,26 @@ public class Ball : MonoBehaviour
         //
         switch (s) {
             case 1:
-                k_size = 0.55f;
+                k_size = Consts.sizeBall_1;
                 break;
             case 2:
-                k_size = 0.7f;
+                k_size = Consts.sizeBall_2;
                 break;
             case 3:
-                k_size = 0.9f;
+                k_size = Consts.sizeBall_3;
                 break;
             case 4:
-                k_size = 1.2f;
+                k_size = Consts.sizeBall_4;
                 break;
             case 5:
-                k_size = 1.4f;
+                k_size = Consts.sizeBall_5;
                 break;
             default:
-                k_size = 0.9f;
+                k_size = Consts.sizeBall_3;
                 break;
         }
         transform.localScale = new Vector3(k_size, k_size, k_size);
-        float k = k_size / 0.9f;
+        float k = k_size / Consts.sizeBall_3;
 
         if (trail_default) {
             trail_default.GetComponent<Trail>().SetSize(k);
