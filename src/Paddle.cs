@@ -143,39 +143,39 @@ public class Paddle : MonoBehaviour
         switch (s)
         {
             case 1:
-                size = 0.75f;
-                GameMaster.instance.posSide_Left = 1.65f;
-                GameMaster.instance.posSide_Right = 18.58f;
+                size = Consts.sizePaddle_1;
+                GameMaster.instance.posSide_Left = Consts.posSide_Left_1;
+                GameMaster.instance.posSide_Right = Consts.posSide_Right_1;
                 break;
 
             case 2:
-                size = 1f;
-                GameMaster.instance.posSide_Left = 2f;
-                GameMaster.instance.posSide_Right = 18.22f;
+                size = Consts.sizePaddle_2;
+                GameMaster.instance.posSide_Left = Consts.posSide_Left_2;
+                GameMaster.instance.posSide_Right = Consts.posSide_Right_2;
                 break;
 
             case 3:
-                size = 1.3f;
-                GameMaster.instance.posSide_Left =  2.45f;
-                GameMaster.instance.posSide_Right = 17.78f;
+                size = Consts.sizePaddle_3;
+                GameMaster.instance.posSide_Left = Consts.posSide_Left_3;
+                GameMaster.instance.posSide_Right = Consts.posSide_Right_3;
                 break;
 
             case 4:
-                size = 1.6f;
-                GameMaster.instance.posSide_Left = 2.9f;
-                GameMaster.instance.posSide_Right = 17.33f;
+                size = Consts.sizePaddle_4;
+                GameMaster.instance.posSide_Left = Consts.posSide_Left_4;
+                GameMaster.instance.posSide_Right = Consts.posSide_Right_4;
                 break;
 
             case 5:
-                size = 2f;
-                GameMaster.instance.posSide_Left = 3.5f;
-                GameMaster.instance.posSide_Right = 16.73f;
+                size = Consts.sizePaddle_5;
+                GameMaster.instance.posSide_Left = Consts.posSide_Left_5;
+                GameMaster.instance.posSide_Right = Consts.posSide_Right_5;
                 break;
 
                 default:
-                size = 1.3f;
-                GameMaster.instance.posSide_Left = 2.45f;
-                GameMaster.instance.posSide_Right = 17.78f;
+                size = Consts.sizePaddle_3;
+                GameMaster.instance.posSide_Left = Consts.posSide_Left_3;
+                GameMaster.instance.posSide_Right = Consts.posSide_Right_3;
                 break;
 
         }
