@@ -83,7 +83,7 @@ public class Paddle : MonoBehaviour
 
     GameObject ToInstantiate(GameObject obj, Vector3 pos, Quaternion rot)
     {
-        GameObject newObj = Instantiate(obj) as GameObject;
+        GameObject newObj = Instantiate(obj);
         newObj.transform.position = pos;
         newObj.transform.rotation = rot;
         return newObj;
@@ -94,7 +94,7 @@ public class Paddle : MonoBehaviour
     /// </summary>
     GameObject ToInstantiate(GameObject obj, Vector3 pos, Quaternion rot, Transform parent)
     {
-        GameObject newObj = Instantiate(obj) as GameObject;
+        GameObject newObj = Instantiate(obj);
         newObj.transform.parent = parent;
         newObj.transform.localPosition = pos;
         newObj.transform.rotation = rot;
@@ -107,7 +107,7 @@ public class Paddle : MonoBehaviour
     /// </summary>
     GameObject ToInstantiate(GameObject obj, Vector3 pos, Quaternion rot, Transform parent, GameObject mainObj)
     {
-        GameObject newObj = Instantiate(obj) as GameObject;
+        GameObject newObj = Instantiate(obj);
         newObj.transform.parent = parent;
         newObj.transform.localPosition = pos;
         newObj.transform.rotation = rot;
