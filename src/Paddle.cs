@@ -138,42 +138,42 @@ public class Paddle : MonoBehaviour
     /// </summary>
     public void SetCorrectSize(int s)
     {
-        float size;
+        float scaleX;
 
         switch (s)
         {
             case 1:
-                size = Consts.sizePaddle_1;
+                scaleX = Consts.sizePaddle_1;
                 GameMaster.instance.posSide_Left = Consts.posSide_Left_1;
                 GameMaster.instance.posSide_Right = Consts.posSide_Right_1;
                 break;
 
             case 2:
-                size = Consts.sizePaddle_2;
+                scaleX = Consts.sizePaddle_2;
                 GameMaster.instance.posSide_Left = Consts.posSide_Left_2;
                 GameMaster.instance.posSide_Right = Consts.posSide_Right_2;
                 break;
 
             case 3:
-                size = Consts.sizePaddle_3;
+                scaleX = Consts.sizePaddle_3;
                 GameMaster.instance.posSide_Left = Consts.posSide_Left_3;
                 GameMaster.instance.posSide_Right = Consts.posSide_Right_3;
                 break;
 
             case 4:
-                size = Consts.sizePaddle_4;
+                scaleX = Consts.sizePaddle_4;
                 GameMaster.instance.posSide_Left = Consts.posSide_Left_4;
                 GameMaster.instance.posSide_Right = Consts.posSide_Right_4;
                 break;
 
             case 5:
-                size = Consts.sizePaddle_5;
+                scaleX = Consts.sizePaddle_5;
                 GameMaster.instance.posSide_Left = Consts.posSide_Left_5;
                 GameMaster.instance.posSide_Right = Consts.posSide_Right_5;
                 break;
 
                 default:
-                size = Consts.sizePaddle_3;
+                scaleX = Consts.sizePaddle_3;
                 GameMaster.instance.posSide_Left = Consts.posSide_Left_3;
                 GameMaster.instance.posSide_Right = Consts.posSide_Right_3;
                 break;
@@ -183,18 +183,18 @@ public class Paddle : MonoBehaviour
         // Balls resting on the paddle are detached before scaling and reattached afterwards, so
         // the new x scale does not stretch them; tempBalls holds them because the lazy query would
         // find none once they are unparented.
-        var b= GameMaster.instance.list_balls.Where(w => w.transform.parent == transform).Select(ball => ball);
+        var ballsOnPaddle = GameMaster.instance.list_balls.Where(w => w.transform.parent == transform).Select(ball => ball);
 
         System.Collections.Generic.List<Ball> tempBalls = new System.Collections.Generic.List<Ball>();
 
-        foreach (var item in b)
+        foreach (var item in ballsOnPaddle)
         {
             tempBalls.Add(item);
         }
         
-        b.ToList().ForEach(c => c.transform.parent = null);
+        ballsOnPaddle.ToList().ForEach(c => c.transform.parent = null);
 
-        transform.localScale = new Vector3(size, 1, 1);
+        transform.localScale = new Vector3(scaleX, 1, 1);
 
         tempBalls.ToList().ForEach(c => c.transform.parent = transform);
     }
