@@ -118,9 +118,9 @@ public class Ball : MonoBehaviour
         Destroy(this.gameObject);
     }
 
-    public void ChangeSize(bool t)
+    public void ChangeSize(bool grow)
     {
-        if (t)
+        if (grow)
             ++Size;
         else
             --Size;

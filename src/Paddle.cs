@@ -127,9 +127,9 @@ public class Paddle : MonoBehaviour
     /// <summary>
     /// true grows by one step, false shrinks; the Size setter keeps the result within 1..5.
     /// </summary>
-    public void ChangeSize(bool t)
+    public void ChangeSize(bool grow)
     {
-        Size += t ? 1 : -1;
+        Size += grow ? 1 : -1;
     }
 
     /// <summary>
