@@ -33,7 +33,7 @@ public class MobileJoystick : MonoBehaviour, IDragHandler, IPointerUpHandler, IP
     {
         GameMaster.instance.paddleMove.xPos = 0;
 
-        if (Global.typeControl != 2)
+        if (Global.typeControl != (int)Consts.ControlPaddle.joystick)
         {
             return;
         }

@@ -19,7 +19,7 @@ public class PaddleMove : MonoBehaviour {
     /// </summary>
     void FixedUpdate()
     {
-        if(canMove || Global.typeControl == 3)
+        if(canMove || Global.typeControl == (int)Consts.ControlPaddle.tilt)
         {
             Move();
         }
@@ -33,16 +33,16 @@ public class PaddleMove : MonoBehaviour {
         }
         switch (Global.typeControl)
         {
-            case 0:
+            case (int)Consts.ControlPaddle.one_touch:
                 Control_One_touch();
                 break;
-            case 1:
+            case (int)Consts.ControlPaddle.two_touch:
                 Control_Two_touch();
                 break;
-            case 2:
+            case (int)Consts.ControlPaddle.joystick:
                 Control_joystick();
                 break;
-            case 3:
+            case (int)Consts.ControlPaddle.tilt:
                 Control_Tilt();
                 break;
 
