@@ -86,8 +86,7 @@ public class PaddleMove : MonoBehaviour {
             touchPosX = Input.mousePosition.x;
         }
 
-        Vector3 mPos = new Vector3(touchPosX, 0, 14.5f);
-        Vector3 touchPos = Camera.main.ScreenToWorldPoint(mPos);
+        Vector3 touchPos = Camera.main.ScreenToWorldPoint(new Vector3(touchPosX, 0, 14.5f));
 
         if (GameMaster.instance.invControl)
         {
