@@ -94,7 +94,7 @@ public class Shoot : MonoBehaviour
 
                 // Effect 27 only swaps the brick's particle and applies the scaled Dmg to the
                 // brick hit, with no area blast.
-                if (typeEffectActive == 27)
+                if (typeEffectActive == Consts.t_e_plasmagun)
                 {
                     other.gameObject.GetComponent<Brick>().brickParticle = GameMaster.instance.s_explosion_plasma_brick;
 
@@ -119,7 +119,7 @@ public class Shoot : MonoBehaviour
         AudioClip audio = null;
 
         // Effect 20 plays no firing sound.
-        if (typeEffectActive != 20)
+        if (typeEffectActive != Consts.t_e_shoot_spiral_blue)
             if(AudioMaster.instance)
                 audio = AudioMaster.instance.Get_Shooting_Sound(typeEffectActive);
 
