@@ -100,11 +100,11 @@ public class InventoryEffects : MonoBehaviour {
 			return;
 //		ИЩЕМ ВСЕ НЕЗАПОЛНЕННЫЕ ЭЛЕМЕНТЫ МАССИВА ВЫБРАННЫХ ЭФФЕКТОВ, И ВЫБИРАЕМ первый пустой слот или 
 //		последний слот, если все слоты заполнены
-		var dope = arr_typeChoosedEffects.Where (w => w.GetValue() == 0);
-		if (dope.Count() == 0)
+		var emptySlots = arr_typeChoosedEffects.Where (w => w.GetValue() == 0);
+		if (emptySlots.Count() == 0)
 			numSprite = arr_imgChoosedEffects.Length - 1;
 		else 
-			numSprite = System.Array.IndexOf (arr_typeChoosedEffects, dope.First ());
+			numSprite = System.Array.IndexOf (arr_typeChoosedEffects, emptySlots.First ());
 
 //			ВЫВОДИМ В СЛОТ ВЫБРАННЫЙ ЭФФЕКТ
 		arr_imgChoosedEffects [numSprite].sprite = spr;
