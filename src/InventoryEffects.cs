@@ -130,8 +130,8 @@ public class InventoryEffects : MonoBehaviour {
 		if (Global.invEffects.Count > 0) {
 			int cntCols = 3;
 //		ОПРЕДЕЛЯЕМ ЧИСЛО СТРОК КОНТЕНТА В ЗАВИСИМОСТИ ОТ ЧИСЛА ЭФФЕКТОВ
-			int div = Global.invEffects.Count / 3;
-			int remain = (Global.invEffects.Count % 3 != 0)? 1 : 0;
+			int div = Global.invEffects.Count / cntCols;
+			int remain = (Global.invEffects.Count % cntCols != 0)? 1 : 0;
 			int cntRowsRecords = div + remain;
 			int numRecord = 0;
 			int numRows = 0;
