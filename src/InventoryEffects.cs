@@ -167,8 +167,7 @@ public class InventoryEffects : MonoBehaviour {
 			// Two rows fit without scrolling. Each extra row adds 145 to the scroll limit, so 4
 			// rows give 290.
 			if (numRows >= 2) {
-				float diff = numRows - 2;
-				scroll.GetComponent<ScrollUI> ().maxY = valueY * diff;
+				scroll.GetComponent<ScrollUI> ().maxY = valueY * (numRows - 2);
 			} else {
 				scroll.GetComponent<ScrollUI> ().maxY = 0;
 			}
