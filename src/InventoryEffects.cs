@@ -100,11 +100,11 @@ public class InventoryEffects : MonoBehaviour {
 			return;
 //		ИЩЕМ ВСЕ НЕЗАПОЛНЕННЫЕ ЭЛЕМЕНТЫ МАССИВА ВЫБРАННЫХ ЭФФЕКТОВ, И ВЫБИРАЕМ первый пустой слот или 
 //		последний слот, если все слоты заполнены
-		var dope = arr_typeChoosedEffects.Where (w => w.GetValue() == 0);
-		if (dope.Count() == 0)
+		var emptySlots = arr_typeChoosedEffects.Where (w => w.GetValue() == 0);
+		if (emptySlots.Count() == 0)
 			numSprite = arr_imgChoosedEffects.Length - 1;
 		else 
-			numSprite = System.Array.IndexOf (arr_typeChoosedEffects, dope.First ());
+			numSprite = System.Array.IndexOf (arr_typeChoosedEffects, emptySlots.First ());
 
 //			ВЫВОДИМ В СЛОТ ВЫБРАННЫЙ ЭФФЕКТ
 		arr_imgChoosedEffects [numSprite].sprite = spr;
@@ -130,8 +130,8 @@ public class InventoryEffects : MonoBehaviour {
 		if (Global.invEffects.Count > 0) {
 			int cntCols = 3;
 //		ОПРЕДЕЛЯЕМ ЧИСЛО СТРОК КОНТЕНТА В ЗАВИСИМОСТИ ОТ ЧИСЛА ЭФФЕКТОВ
-			int div = Global.invEffects.Count / 3;
-			int remain = (Global.invEffects.Count % 3 != 0)? 1 : 0;
+			int div = Global.invEffects.Count / cntCols;
+			int remain = (Global.invEffects.Count % cntCols != 0)? 1 : 0;
 			int cntRowsRecords = div + remain;
 			int numRecord = 0;
 			int numRows = 0;
@@ -167,8 +167,7 @@ public class InventoryEffects : MonoBehaviour {
 			// Two rows fit without scrolling. Each extra row adds 145 to the scroll limit, so 4
 			// rows give 290.
 			if (numRows >= 2) {
-				float diff = numRows - 2;
-				scroll.GetComponent<ScrollUI> ().maxY = valueY * diff;
+				scroll.GetComponent<ScrollUI> ().maxY = valueY * (numRows - 2);
 			} else {
 				scroll.GetComponent<ScrollUI> ().maxY = 0;
 			}

@@ -83,7 +83,7 @@ public class Paddle : MonoBehaviour
 
     GameObject ToInstantiate(GameObject obj, Vector3 pos, Quaternion rot)
     {
-        GameObject newObj = Instantiate(obj) as GameObject;
+        GameObject newObj = Instantiate(obj);
         newObj.transform.position = pos;
         newObj.transform.rotation = rot;
         return newObj;
@@ -94,7 +94,7 @@ public class Paddle : MonoBehaviour
     /// </summary>
     GameObject ToInstantiate(GameObject obj, Vector3 pos, Quaternion rot, Transform parent)
     {
-        GameObject newObj = Instantiate(obj) as GameObject;
+        GameObject newObj = Instantiate(obj);
         newObj.transform.parent = parent;
         newObj.transform.localPosition = pos;
         newObj.transform.rotation = rot;
@@ -107,7 +107,7 @@ public class Paddle : MonoBehaviour
     /// </summary>
     GameObject ToInstantiate(GameObject obj, Vector3 pos, Quaternion rot, Transform parent, GameObject mainObj)
     {
-        GameObject newObj = Instantiate(obj) as GameObject;
+        GameObject newObj = Instantiate(obj);
         newObj.transform.parent = parent;
         newObj.transform.localPosition = pos;
         newObj.transform.rotation = rot;
@@ -127,9 +127,9 @@ public class Paddle : MonoBehaviour
     /// <summary>
     /// true grows by one step, false shrinks; the Size setter keeps the result within 1..5.
     /// </summary>
-    public void ChangeSize(bool t)
+    public void ChangeSize(bool grow)
     {
-        Size += t ? 1 : -1;
+        Size += grow ? 1 : -1;
     }
 
     /// <summary>
@@ -138,44 +138,44 @@ public class Paddle : MonoBehaviour
     /// </summary>
     public void SetCorrectSize(int s)
     {
-        float size;
+        float scaleX;
 
         switch (s)
         {
             case 1:
-                size = 0.75f;
-                GameMaster.instance.posSide_Left = 1.65f;
-                GameMaster.instance.posSide_Right = 18.58f;
+                scaleX = Consts.sizePaddle_1;
+                GameMaster.instance.posSide_Left = Consts.posSide_Left_1;
+                GameMaster.instance.posSide_Right = Consts.posSide_Right_1;
                 break;
 
             case 2:
-                size = 1f;
-                GameMaster.instance.posSide_Left = 2f;
-                GameMaster.instance.posSide_Right = 18.22f;
+                scaleX = Consts.sizePaddle_2;
+                GameMaster.instance.posSide_Left = Consts.posSide_Left_2;
+                GameMaster.instance.posSide_Right = Consts.posSide_Right_2;
                 break;
 
             case 3:
-                size = 1.3f;
-                GameMaster.instance.posSide_Left =  2.45f;
-                GameMaster.instance.posSide_Right = 17.78f;
+                scaleX = Consts.sizePaddle_3;
+                GameMaster.instance.posSide_Left = Consts.posSide_Left_3;
+                GameMaster.instance.posSide_Right = Consts.posSide_Right_3;
                 break;
 
             case 4:
-                size = 1.6f;
-                GameMaster.instance.posSide_Left = 2.9f;
-                GameMaster.instance.posSide_Right = 17.33f;
+                scaleX = Consts.sizePaddle_4;
+                GameMaster.instance.posSide_Left = Consts.posSide_Left_4;
+                GameMaster.instance.posSide_Right = Consts.posSide_Right_4;
                 break;
 
             case 5:
-                size = 2f;
-                GameMaster.instance.posSide_Left = 3.5f;
-                GameMaster.instance.posSide_Right = 16.73f;
+                scaleX = Consts.sizePaddle_5;
+                GameMaster.instance.posSide_Left = Consts.posSide_Left_5;
+                GameMaster.instance.posSide_Right = Consts.posSide_Right_5;
                 break;
 
                 default:
-                size = 1.3f;
-                GameMaster.instance.posSide_Left = 2.45f;
-                GameMaster.instance.posSide_Right = 17.78f;
+                scaleX = Consts.sizePaddle_3;
+                GameMaster.instance.posSide_Left = Consts.posSide_Left_3;
+                GameMaster.instance.posSide_Right = Consts.posSide_Right_3;
                 break;
 
         }
@@ -183,18 +183,18 @@ public class Paddle : MonoBehaviour
         // Balls resting on the paddle are detached before scaling and reattached afterwards, so
         // the new x scale does not stretch them; tempBalls holds them because the lazy query would
         // find none once they are unparented.
-        var b= GameMaster.instance.list_balls.Where(w => w.transform.parent == transform).Select(ball => ball);
+        var ballsOnPaddle = GameMaster.instance.list_balls.Where(w => w.transform.parent == transform).Select(ball => ball);
 
         System.Collections.Generic.List<Ball> tempBalls = new System.Collections.Generic.List<Ball>();
 
-        foreach (var item in b)
+        foreach (var item in ballsOnPaddle)
         {
             tempBalls.Add(item);
         }
         
-        b.ToList().ForEach(c => c.transform.parent = null);
+        ballsOnPaddle.ToList().ForEach(c => c.transform.parent = null);
 
-        transform.localScale = new Vector3(size, 1, 1);
+        transform.localScale = new Vector3(scaleX, 1, 1);
 
         tempBalls.ToList().ForEach(c => c.transform.parent = transform);
     }
