@@ -52,7 +52,7 @@ public class FirstRunGame : MonoBehaviour
                     Global.firstRun = false;
                     Global.SaveUserSettings();
                     // Only control type 2 uses the on-screen joystick; every other type hides it.
-                    if (Global.typeControl == 2)
+                    if (Global.typeControl == (int)Consts.ControlPaddle.joystick)
                     {
                         GameMaster.instance.infoUI.joystick.SetActive(true);
                     }

@@ -202,7 +202,7 @@ public partial class GameMaster : MonoBehaviour
             // The requested speed is scaled by a global factor and clamped to 5.5-21, then scaled
             // by 0.8 unless typeControl is 0 or difficulty is 2. With factor 1, typeControl 1,
             // difficulty 0: 17 gives 13.6.
-            speedBall = Mathf.Clamp(value* Global.GetKoef_BallSpeed(), 5.5f, 21f)* ((Global.typeControl == 0)? 1 : ((Global.currentDifficult == 2)? 1 : 0.8f));
+            speedBall = Mathf.Clamp(value* Global.GetKoef_BallSpeed(), 5.5f, 21f)* ((Global.typeControl == (int)Consts.ControlPaddle.one_touch)? 1 : ((Global.currentDifficult == 2)? 1 : 0.8f));
         }
     }
 
@@ -1732,7 +1732,7 @@ public partial class GameMaster : MonoBehaviour
 
         Global.typeControl = t;
 
-        if (Global.typeControl == 2) {
+        if (Global.typeControl == (int)Consts.ControlPaddle.joystick) {
             infoUI.joystick.SetActive(true);
         }
         else {
